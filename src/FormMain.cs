@@ -3,21 +3,8 @@ using System.Windows.Forms;
 using System.Management;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.DataManager;
-using Infragistics.Win.UltraWinDataSource;
-using Infragistics.Win.UltraWinGrid;
-using Hand.Fendevio.DialogDenshiTorikomiMenuShubetu;
 using Hand.Fendevio.DialogOptionSetting;
-using Hand.Fendevio.DialogOptionSettingCtrl;
-using Hand.Fendevio.DialogToComItiran;
-using Hand.Fendevio.FormChecker;
-using Hand.Fendevio.FormVersionInfo;
-using Hand.Fendevio.HaneiInterface;
 using Hand.Fendevio.InjiSetteiCtrl;
-using Hand.Fendevio.ItiranInterface;
-using Hand.Fendevio.FendevioCommon2;
-using Hand.Fendevio.FendevioShared37;
-using Hand.Fendevio.MyNumberInterface;
-using Hand.Fendevio.ScriptEngine;
 using Hand.Fendevio.Sozok37.FormDebug;
 
 namespace Hand.Fendevio.Sozok37

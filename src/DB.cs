@@ -1,0 +1,55 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace Hand.Fendevio.Sozok37
+{
+    /// <summary>
+    /// 案件のデータ
+    /// </summary>
+    public class DB : DataSet
+    {
+        // 補助台帳（Table_HHZ000 のタブの順）
+        public static readonly string[] 補助台帳 = { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050", "HHZ060", "HHZ070", "HHZ080" };
+
+        // 表の名称（ないものは id）
+        public static readonly Dictionary<string, string> 名称 = new Dictionary<string, string>
+        {
+            { "KIHON", "基本情報" }, { "KZYUZO1", "贈与税" }, { "S11F21", "小規模宅地等" },
+            { "HHZ010", "土地" }, { "HHZ012", "借地権" }, { "HHZ020", "家屋" }, { "HHZ030", "事業用財産" }, { "HHZ040", "有価証券" },
+            { "HHZ050", "現金預貯金" }, { "HHZ060", "家庭用財産" }, { "HHZ070", "生命保険金等" }, { "HHZ080", "その他の財産" },
+        };
+
+        public DB()
+        {
+            this.DataSetName = "DB";
+            this.Add("KIHON", "氏名", "ステータス", "税理士", "申告区分", "印字相続税:b", "印字贈与税:b");
+            this.Add("KZYUZO1", "F1:b", "受贈者", "贈与額:d");
+            this.Add("S11F21", "T_1_1_2:d", "T_1_1_6:d", "T_1_1_8:d", "全員の同意:b");
+            this.Add("S11F10", "T_1_1_2:d", "T_1_1_6:d", "T_1_1_8:d");
+            this.Add("S11F20", "T_1_1_2:d", "T_1_1_6:d", "T_1_1_8:d");
+            this.Add("S11F30", "T_1_2_1:d");
+            foreach (string table in 補助台帳)
+            {
+                this.Add(table, "名称", "金額:d");
+            }
+            this.Tables["KIHON"].Rows.Add("", "作成中", "", "期限内");
+        }
+
+        public DataTable KZYUZO1 { get { return this.Tables["KZYUZO1"]; } }
+
+        // 列は 名前（文字）、名前:d（金額・面積）、名前:b（フラグ）
+        private void Add(string name_, params string[] columns_)
+        {
+            DataTable table = this.Tables.Add(name_);
+            foreach (string column in columns_)
+            {
+                string[] item = column.Split(':');
+                DataColumn c = table.Columns.Add(item[0], item.Length == 1 ? typeof(string) : item[1] == "d" ? typeof(decimal) : typeof(bool));
+                if (c.DataType == typeof(bool))
+                {
+                    c.DefaultValue = false;
+                }
+            }
+        }
+    }
+}
