@@ -2,7 +2,7 @@
 # Installs what the program and its tests need (Debian packages) and starts the printer stand-in:
 # cupsd with the cups-pdf queue PDF as the default printer (pages land as PDF files in ~/PDF).
 set -e
-packages="mono-devel xvfb xauth fonts-noto-cjk cups printer-driver-cups-pdf poppler-utils mupdf xdg-utils"
+packages="mono-devel xvfb xauth fonts-noto-cjk fonts-ipafont-gothic cups printer-driver-cups-pdf poppler-utils mupdf xdg-utils"
 if ! dpkg -s $packages >/dev/null 2>&1; then
   apt-get update -qq
   DEBIAN_FRONTEND=noninteractive apt-get install -y -qq $packages >/dev/null

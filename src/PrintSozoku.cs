@@ -56,7 +56,7 @@ namespace Hand.Fendevio.Sozok37
         /// </summary>
         public void Isanbu()
         {
-            List<string> lines = new List<string> { "被相続人 " + this.Kihon["氏名"] + " の遺産について、相続人全員で協議した結果、次のとおり分割することに合意した。", "" };
+            List<string> lines = new List<string> { "被相続人 " + this.Kihon["氏名"] + " の遺産について、相続人全員で協議した結果、", "次のとおり分割することに合意した。", "" };
             foreach (string table in DB.補助台帳)
             {
                 lines.AddRange(this.dataManager.T.Tables[table].Select().Select(r => DB.名称[table] + "　" + r["名称"] + "　" + r["金額"] + " 円"));
@@ -145,15 +145,12 @@ namespace Hand.Fendevio.Sozok37
         {
             base.OnPrintPage(e);
             string[] lines = this.Pages[this.page++];
-            using (Font title = new Font("Noto Sans CJK JP", 16), body = new Font("Noto Sans CJK JP", 10))
+            using (Font title = new Font("IPAGothic", 16), body = new Font("IPAGothic", 10))
             {
-                float y = e.MarginBounds.Top;
-                e.Graphics.DrawString(lines[0], title, Brushes.Black, e.MarginBounds.Left, y);
-                y += title.GetHeight(e.Graphics) * 2;
-                foreach (string line in lines.Skip(1))
+                e.Graphics.DrawString(lines[0], title, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
+                for (int i = 1; i < lines.Length; i++)
                 {
-                    e.Graphics.DrawString(line, body, Brushes.Black, new RectangleF(e.MarginBounds.Left, y, e.MarginBounds.Width, 100));
-                    y += Math.Max(body.GetHeight(e.Graphics), e.Graphics.MeasureString(line, body, e.MarginBounds.Width).Height);
+                    e.Graphics.DrawString(lines[i], body, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top + (i + 2) * body.Height * 1.5f);
                 }
             }
             e.HasMorePages = this.page < this.Pages.Count;

@@ -74,5 +74,73 @@ namespace Sozoku37.Tests
                 Assert.Equal(new[] { "データを開く" }, ui.Dialogs);
             });
         }
+    
+        [Fact]
+        public void TyohyoToolsOpenEachFormOnceAndFormToolsNeedAForm()
+        {
+            Ui.Run(ui =>
+            {
+                Assert.False(ui.Main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Text == "最初").Enabled);
+                foreach (string form in new[] { "基本情報", "贈与税", "小規模宅地等", "S11F10", "S11F20", "S11F30", "補助台帳", "基本情報" })
+                {
+                    ui.Click(form);
+                }
+                Assert.Equal(7, ui.Main.MdiChildren.Length);
+                Assert.Equal("KIHON_1", ui.Main.ActiveMdiChild.Name);
+                Assert.Equal("HHZ010", ((FormMDIBase)ui.Main.MdiChildren.Single(f => f is Table_HHZ000)).BindingSource.DataMember);
+                Assert.Equal(9, Ui.Find<TabControl>(ui.Main.MdiChildren.Single(f => f is Table_HHZ000)).TabCount);
+                Assert.True(ui.Main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).Single(i => i.Text == "最初").Enabled);
+            });
+        }
+
+        [Fact]
+        public void NavigationListAndF8MoveTheRowButAnUncommittableInputStopsThem()
+        {
+            Ui.Run(ui =>
+            {
+                ui.Click("新規作成");
+                foreach (string name in new[] { "A", "B", "C" })
+                    ((DataSet)((FormMDIBase)ui.Main.ActiveMdiChild).BindingSource.DataSource).Tables["KZYUZO1"].Rows.Add(false, name, 100m);
+                ui.Click("贈与税");
+                FormMDIBase form = (FormMDIBase)ui.Main.ActiveMdiChild;
+                ui.Click("最後", true);
+                Assert.Equal("C", Current(ui)["受贈者"]);
+                ui.Click("前へ");
+                Assert.Equal("B", Current(ui)["受贈者"]);
+                ui.Click("最初");
+                ui.Click("次へ", true);
+                Assert.Equal("B", Current(ui)["受贈者"]);
+                ui.Answer(f => { ((FormSearch)f).DataList.Grid.CurrentCell = ((FormSearch)f).DataList.Grid.Rows[2].Cells[0]; Ui.OK(f); });
+                ui.Click("データ一覧");
+                Assert.Equal("C", Current(ui)["受贈者"]);
+                ui.Answer(f => { ((FormSearch)f).DataList.Grid.CurrentCell = ((FormSearch)f).DataList.Grid.Rows[0].Cells[0]; Ui.OK(f); });
+                DataGridView grid = Ui.Find<DataGridView>(form);
+                Ui.Key(grid, Keys.F8);
+                Assert.Equal("A", Current(ui)["受贈者"]);
+
+                grid.CurrentCell = grid.Rows[0].Cells["贈与額"];
+                grid.BeginEdit(false);
+                grid.EditingControl.Text = "abc";
+                ui.Answer(Ui.OK);
+                ui.Click("次へ");
+                Assert.Equal("A", Current(ui)["受贈者"]);
+                Assert.Equal(new[] { "データ一覧 - 贈与税", "データ一覧 - 贈与税", "相続税・贈与税 [LAMBDA001]" }, ui.Dialogs);
+            });
+        }
+
+        [Fact]
+        public void TabDisplayIsRefusedWhileAFormIsOpenAndElseOpensFormsMaximized()
+        {
+            Ui.Run(ui =>
+            {
+                ui.Click("タブ表示");
+                ui.Click("基本情報");
+                Assert.Equal(FormWindowState.Maximized, ui.Main.ActiveMdiChild.WindowState);
+                ui.Answer(Ui.OK);
+                ui.Click("タブ表示");
+                Assert.Equal(new[] { "相続税・贈与税 [SOZOKI055]" }, ui.Dialogs);
+                Assert.True(ui.Main.MainMenuStrip.Items.Cast<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<ToolStripMenuItem>()).Single(i => i.Text == "タブ表示").Checked);
+            });
+        }
     }
 }

@@ -103,6 +103,14 @@ namespace Sozoku37.Tests
             db.WriteXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file + ".xml"));
         }
 
+        /// <summary>Sends a key press to a control, as the keyboard does.</summary>
+        public static void Key(Control control, Keys key)
+        {
+            Message m = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+            control.PreProcessMessage(ref m);
+            Application.DoEvents();
+        }
+
         /// <summary>Clicks the button with this text on a form.</summary>
         public static void Press(Control form, string text)
         {
