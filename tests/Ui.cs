@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Runtime.ExceptionServices;
 using System.Threading;
 using System.Windows.Forms;
 using Hand.Fendevio.DialogOptionSetting;
+using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Sozok37;
 using Xunit;
 
@@ -120,6 +122,27 @@ namespace Sozoku37.Tests
         private static IEnumerable<Control> All(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+
+        /// <summary>Answers a Save or Open file dialog with this path.</summary>
+        public static Action<Form> FileDialog(string path)
+        {
+            return f => { All(f).OfType<ComboBox>().ElementAt(1).Text = path; All(f).OfType<Button>().ElementAt(1).PerformClick(); };
+        }
+
+        /// <summary>Checks rows of the list in a FormSearch.</summary>
+        public static void Check(Form search, params int[] rows)
+        {
+            foreach (int r in rows) ((FormSearch)search).DataList.Grid.Rows[r].Cells["選択"].Value = true;
+        }
+
+        /// <summary>KIHON of a case file.</summary>
+        public static DataRow Kihon(string file, string folder = null)
+        {
+            DB db = new DB();
+            db.Clear();
+            db.ReadXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file));
+            return db.Tables["KIHON"].Rows[0];
         }
 
         public static T Find<T>(Control parent) where T : Control

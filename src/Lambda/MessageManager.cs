@@ -40,7 +40,12 @@ namespace Hand.Fendevio.Lambda
     {
         public static void ShowPDFHelp(int page_)
         {
-            Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.pdf"));
+            string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help.pdf");
+            // Mono の ShellExecute は文書を開けないので xdg-open で開く
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                Process.Start("xdg-open", "\"" + file + "\"");
+            else
+                Process.Start(file);
         }
     }
 
