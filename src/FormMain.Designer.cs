@@ -4,6 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 using Infragistics.Win.UltraWinToolbars;
+using EditType = Hand.Fendevio.Sozok37.SozokCommonCls.SOZOKEditType;
 
 namespace Hand.Fendevio.Sozok37
 {
@@ -29,152 +30,101 @@ namespace Hand.Fendevio.Sozok37
 
         public FormMain()
         {
-            this.InitializeComponent();
+            InitializeComponent();
         }
 
         private void InitializeComponent()
         {
-            this.Text = "相続税・贈与税申告 Sozoku37";
-            this.Size = new System.Drawing.Size(1024, 720);
+            Text = "相続税・贈与税申告 Sozoku37";
+            Size = new System.Drawing.Size(1024, 720);
             foreach (string[] menu in menuList)
             {
-                PopupMenuTool popup = (PopupMenuTool)this.ultraToolbarsManager1.Add(new PopupMenuTool(menu[0]), menu[0], this.ultraToolbarsManager1.Menu);
+                ToolStrip dropDown = ((PopupMenuTool)ultraToolbarsManager1.Add(new PopupMenuTool(menu[0]), menu[0], ultraToolbarsManager1.Menu)).DropDown;
                 foreach (string tool in menu.Skip(1))
-                {
-                    this.AddTool(tool, popup.DropDown);
-                }
+                    AddTool(tool, dropDown);
             }
             // ツールバーはデータメニューの T 版
             foreach (string tool in menuList[3].Skip(1))
-            {
-                this.AddTool("T" + tool.Substring(1), this.ultraToolbarsManager1.Toolbar);
-            }
-            this.AddTool("MYNUM:マイナンバー", null);
-            this.ultraToolbarsManager1.ToolClick += this.ultraToolbarsManager1_ToolClick;
-            this.ultraToolbarsManager1.BeforeToolDropdown += this.ultraToolbarsManager1_BeforeToolDropdown;
-            this._dataManager.Recalculation = this.RecalculationProc;
-            this.MenuEnableSet();
+                AddTool("T" + tool.Substring(1), ultraToolbarsManager1.Toolbar);
+            AddTool("MYNUM:マイナンバー", null);
+            ultraToolbarsManager1.ToolClick += ultraToolbarsManager1_ToolClick;
+            ultraToolbarsManager1.BeforeToolDropdown += ultraToolbarsManager1_BeforeToolDropdown;
+            _dataManager.Recalculation = RecalculationProc;
+            MenuEnableSet();
         }
 
         private void AddTool(string tool_, ToolStrip place_)
         {
             string[] item = tool_.Split(':');
-            ToolBase tool = item[0] == "タブ表示" ? new StateButtonTool(item[0]) : (ToolBase)new ButtonTool(item[0]);
-            this.ultraToolbarsManager1.Add(tool, item[item.Length - 1], place_);
+            ultraToolbarsManager1.Add(item[0] == "タブ表示" ? new StateButtonTool(item[0]) : (ToolBase)new ButtonTool(item[0]), item.Last(), place_);
         }
 
-        protected override DataSet CreateData()
-        {
-            return new DB();
-        }
+        protected override DataSet CreateData() => new DB();
 
-        protected override bool IsTyohyo(string key)
-        {
-            return menuList[1].Any(t => t.Split(':')[0] == key);
-        }
+        protected override bool IsTyohyo(string key_) => menuList[1].Any(t => t.Split(':')[0] == key_);
 
-        protected override Form CreateTyohyo(string key_)
-        {
-            return key_ == "HHZ000" ? new Table_HHZ000(this._dataManager) : new FormMDIBase(this._dataManager, key_ == "KZYUZO" ? "KZYUZO1" : key_);
-        }
+        protected override Form CreateTyohyo(string key_) => key_ == "HHZ000" ? new Table_HHZ000(_dataManager) : new FormMDIBase(_dataManager, key_ == "KZYUZO" ? "KZYUZO1" : key_);
 
         // F8：データ一覧、F9：プレビュー
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
             if (keyData == Keys.F8)
-            {
-                this.Itiran_Show();
-                return true;
-            }
-            if (keyData == Keys.F9 && this.ActiveMdiChild != null)
-            {
-                this.FormMain_buttonPrintPreview(this, System.EventArgs.Empty);
-                return true;
-            }
-            return base.ProcessCmdKey(ref msg, keyData);
+                Itiran_Show();
+            else if (keyData == Keys.F9 && ActiveMdiChild != null)
+                FormMain_buttonPrintPreview(this, null);
+            else
+                return base.ProcessCmdKey(ref msg, keyData);
+            return true;
         }
 
-        private void ShowKihonJohoTable()
-        {
-            this.ShowTyohyo("KIHON");
-        }
+        private void ShowKihonJohoTable() => ShowTyohyo("KIHON");
 
-        private void ShowMessageAfterSave()
-        {
-            this.messageManagerKobetu.MessageShow("SOZOKI001");
-        }
+        private void ShowMessageAfterSave() => messageManagerKobetu.MessageShow("SOZOKI001");
 
         private void RecalculationProc()
         {
-            CalculateCommon.Calculate(this._dataManager);
-            this.RedrawMDIChildren();
+            CalculateCommon.Calculate(_dataManager);
+            RedrawMDIChildren();
         }
 
-        /// <summary>
-        /// 現在行の移動とデータ一覧からの選択
-        /// </summary>
-        private void SozokDataListEdit(FormMDIBase mdi_, SozokCommonCls.SOZOKEditType type_)
+        // 現在行の移動とデータ一覧からの選択
+        private void SozokDataListEdit(FormMDIBase mdi_, EditType type_)
         {
             BindingSource bindingSource = mdi_.BindingSource;
-            switch (type_)
-            {
-                case SozokCommonCls.SOZOKEditType.最初:
-                    bindingSource.MoveFirst();
-                    break;
-                case SozokCommonCls.SOZOKEditType.前へ:
-                    bindingSource.MovePrevious();
-                    break;
-                case SozokCommonCls.SOZOKEditType.次へ:
-                    bindingSource.MoveNext();
-                    break;
-                case SozokCommonCls.SOZOKEditType.最後:
-                    bindingSource.MoveLast();
-                    break;
-                case SozokCommonCls.SOZOKEditType.データ一覧:
-                    using (FormSearch formSearch = new FormSearch())
-                    {
-                        formSearch.Text = "データ一覧 - " + mdi_.Text;
-                        formSearch.DataList.SetData(((DataView)bindingSource.List).ToTable(), false);
-                        if (formSearch.ShowDialog(this) == DialogResult.OK && formSearch.DataList.SelectedIndex >= 0)
-                        {
-                            bindingSource.Position = formSearch.DataList.SelectedIndex;
-                        }
-                    }
-                    break;
-            }
+            if (type_ == EditType.最初)
+                bindingSource.MoveFirst();
+            else if (type_ == EditType.前へ)
+                bindingSource.MovePrevious();
+            else if (type_ == EditType.次へ)
+                bindingSource.MoveNext();
+            else if (type_ == EditType.最後)
+                bindingSource.MoveLast();
+            else if (type_ == EditType.データ一覧)
+                using (FormSearch formSearch = new FormSearch { Text = "データ一覧 - " + mdi_.Text })
+                {
+                    formSearch.DataList.SetData(((DataView)bindingSource.List).ToTable(), false);
+                    if (formSearch.ShowDialog(this) == DialogResult.OK && formSearch.DataList.SelectedIndex >= 0)
+                        bindingSource.Position = formSearch.DataList.SelectedIndex;
+                }
         }
 
-        /// <summary>
-        /// 帳票の表をタブ区切りのテキストへ出力、またはテキストの行を受け入れます
-        /// </summary>
-        private void SozokDataSelectEdit(FormMDIBase mdi_, SozokCommonCls.SOZOKEditType type_)
+        // 帳票の表をタブ区切りのテキストに出力、またはその行を受け入れる（1行目は列名）
+        private void SozokDataSelectEdit(FormMDIBase mdi_, EditType type_)
         {
             DataTable table = ((DataView)mdi_.BindingSource.List).Table;
-            if (type_ == SozokCommonCls.SOZOKEditType.テキスト出力)
-            {
-                using (SaveFileDialog dialog = new SaveFileDialog { Filter = "テキスト (*.txt)|*.txt", FileName = table.TableName + ".txt" })
+            if (type_ == EditType.テキスト出力)
+                using (SaveFileDialog dialog = new SaveFileDialog { Filter = "テキスト|*.txt", FileName = table.TableName + ".txt" })
                 {
                     if (dialog.ShowDialog(this) == DialogResult.OK)
-                    {
-                        File.WriteAllLines(dialog.FileName, new[] { string.Join("\t", table.Columns.Cast<DataColumn>()) }
-                            .Concat(table.Select().Select(r => string.Join("\t", r.ItemArray))));
-                    }
+                        File.WriteAllLines(dialog.FileName, new[] { string.Join("\t", table.Columns.Cast<DataColumn>()) }.Concat(table.Select().Select(r => string.Join("\t", r.ItemArray))));
                 }
-            }
-            else if (type_ == SozokCommonCls.SOZOKEditType.データ受入)
-            {
-                using (OpenFileDialog dialog = new OpenFileDialog { Filter = "テキスト (*.txt)|*.txt" })
+            else if (type_ == EditType.データ受入)
+                using (OpenFileDialog dialog = new OpenFileDialog { Filter = "テキスト|*.txt" })
                 {
                     if (dialog.ShowDialog(this) == DialogResult.OK)
-                    {
-                        // 1行目は列名
                         foreach (string line in File.ReadAllLines(dialog.FileName).Skip(1))
-                        {
                             table.Rows.Add(line.Split('\t').Select(v => v == "" ? (object)System.DBNull.Value : v).ToArray());
-                        }
-                    }
                 }
-            }
         }
     }
 }

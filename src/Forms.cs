@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Drawing;
 using System.Windows.Forms;
 using Hand.Fendevio.Lambda;
 using Hand.Fendevio.Lambda.DataManager;
@@ -17,9 +16,7 @@ namespace Hand.Fendevio.Sozok37
         }
     }
 
-    /// <summary>
-    /// 補助台帳：タブごとの台帳
-    /// </summary>
+    // 補助台帳：タブごとの台帳
     public class Table_HHZ000 : FormMDIBase
     {
         private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Top, Height = 24 };
@@ -27,22 +24,15 @@ namespace Hand.Fendevio.Sozok37
         public Table_HHZ000(LambdaDataManager dataManager_) : base(dataManager_, DB.補助台帳[0])
         {
             foreach (string table in DB.補助台帳)
-            {
-                this.tabControl.TabPages.Add(table, DB.名称[table]);
-            }
-            this.tabControl.SelectedIndexChanged += (s, e) => this.BindingSource.DataMember = DB.補助台帳[this.IsSelectTab];
-            this.Controls.Add(this.tabControl);
+                tabControl.TabPages.Add(DB.名称[table]);
+            tabControl.SelectedIndexChanged += (s, e) => BindingSource.DataMember = DB.補助台帳[IsSelectTab];
+            Controls.Add(tabControl);
         }
 
-        public int IsSelectTab
-        {
-            get { return this.tabControl.SelectedIndex; }
-        }
+        public int IsSelectTab => tabControl.SelectedIndex;
     }
 
-    /// <summary>
-    /// 帳票の現在行の列の値
-    /// </summary>
+    // 帳票の現在行の列の値
     public class RowDebugForm : Form
     {
         private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
@@ -50,89 +40,72 @@ namespace Hand.Fendevio.Sozok37
 
         public RowDebugForm(FormMain formMain_)
         {
-            this.Text = "RowDataMonitor - " + formMain_.ActiveMdiChild.Text;
-            this.bindingSource = ((FormMDIBase)formMain_.ActiveMdiChild).BindingSource;
-            this.bindingSource.CurrentItemChanged += this.ShowRow;
-            this.Controls.Add(this.listBox);
-            this.ShowRow(null, null);
+            Text = "RowDataMonitor - " + formMain_.ActiveMdiChild.Text;
+            bindingSource = ((FormMDIBase)formMain_.ActiveMdiChild).BindingSource;
+            bindingSource.CurrentItemChanged += ShowRow;
+            Controls.Add(listBox);
+            ShowRow(null, null);
         }
 
         private void ShowRow(object sender, EventArgs e)
         {
-            this.listBox.Items.Clear();
-            DataRowView row = this.bindingSource.Current as DataRowView;
-            if (row != null)
-            {
+            listBox.Items.Clear();
+            if (bindingSource.Current is DataRowView row)
                 foreach (DataColumn column in row.Row.Table.Columns)
-                {
-                    this.listBox.Items.Add(column.ColumnName + " = " + row[column.ColumnName]);
-                }
-            }
+                    listBox.Items.Add(column.ColumnName + " = " + row[column.ColumnName]);
         }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
-            this.bindingSource.CurrentItemChanged -= this.ShowRow;
+            bindingSource.CurrentItemChanged -= ShowRow;
             base.OnFormClosed(e);
         }
     }
 
-    /// <summary>
-    /// バージョン情報
-    /// </summary>
+    // バージョン情報
     public class FormVersionInfo : Form
     {
         private readonly Label label = new Label { Dock = DockStyle.Fill, Padding = new Padding(12) };
 
         public FormVersionInfo(LambdaDataManager dataManager_)
         {
-            this.Text = "バージョン情報";
-            this.Controls.Add(this.label);
+            Text = "バージョン情報";
+            Controls.Add(label);
             DialogLayout.Buttons(this);
-            this.ClientSize = new Size(400, 240);
+            ClientSize = new System.Drawing.Size(400, 240);
         }
 
         public LicenseDataManager LicenseDataManager { get; set; }
+        public static string ProgramVersion => Version(typeof(FormMain));
+        public static string LambdaDLLVersion => Version(typeof(FormMainBase));
+        public static string PrintDLLVersion => Version(typeof(PrintSozoku));
+        public static string DenshiMasterDLLVersion => Version(typeof(DB));
+        public static string FendevioCommonDLLVersion => Version(typeof(MessageManager));
 
-        public static string ProgramVersion { get { return Version(typeof(FormMain)); } }
-        public static string LambdaDLLVersion { get { return Version(typeof(FormMainBase)); } }
-        public static string PrintDLLVersion { get { return Version(typeof(PrintSozoku)); } }
-        public static string DenshiMasterDLLVersion { get { return Version(typeof(DB)); } }
-        public static string FendevioCommonDLLVersion { get { return Version(typeof(MessageManager)); } }
-
-        private static string Version(Type type_)
-        {
-            return type_.Assembly.GetName().Version.ToString();
-        }
+        private static string Version(Type type_) => type_.Assembly.GetName().Version.ToString();
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            this.label.Text = "相続税・贈与税申告 Sozoku37\n\nSozoku37.exe " + ProgramVersion + "\nLambda " + LambdaDLLVersion + "\nPrint " + PrintDLLVersion +
-                    "\nDenshiMaster " + DenshiMasterDLLVersion + "\nFendevioCommon " + FendevioCommonDLLVersion +
-                "\n\n使用者：" + (this.LicenseDataManager.UserName ?? "未登録");
+            label.Text = "相続税・贈与税申告 Sozoku37\n\nSozoku37.exe " + ProgramVersion + "\nLambda " + LambdaDLLVersion + "\nPrint " + PrintDLLVersion +
+                "\nDenshiMaster " + DenshiMasterDLLVersion + "\nFendevioCommon " + FendevioCommonDLLVersion + "\n\n使用者：" + (LicenseDataManager.UserName ?? "未登録");
         }
     }
 }
 
 namespace Hand.Fendevio.Sozok37.FormDebug
 {
-    /// <summary>
-    /// デバッグ画面：イベントのログ
-    /// </summary>
+    // デバッグ画面：イベントのログ
     public class FormDebug : Form
     {
         private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
 
         public FormDebug()
         {
-            this.Text = "デバッグ画面";
-            this.Controls.Add(this.listBox);
+            Text = "デバッグ画面";
+            Controls.Add(listBox);
         }
 
-        public void EventLogAdd(string text_)
-        {
-            this.listBox.Items.Add(DateTime.Now.ToString("HH:mm:ss ") + text_);
-        }
+        public void EventLogAdd(string text_) => listBox.Items.Add(DateTime.Now.ToString("HH:mm:ss ") + text_);
     }
 }

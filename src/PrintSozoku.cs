@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
@@ -9,9 +8,7 @@ using Hand.Fendevio.Lambda.DataManager;
 
 namespace Hand.Fendevio.Sozok37
 {
-    /// <summary>
-    /// 帳票の印刷とプレビュー
-    /// </summary>
+    // 帳票の印刷とプレビュー（帳票は1ページ：見出しと行）
     public class PrintSozoku
     {
         public static bool IsActived;
@@ -20,140 +17,94 @@ namespace Hand.Fendevio.Sozok37
 
         public PrintSozoku(LambdaDataManager dataManager_)
         {
-            this.dataManager = dataManager_;
+            dataManager = dataManager_;
         }
 
         public event PrintPreviewDialog.EventHandlerButtonClick Option2_Click;
         public Form IsFormMain { get; set; }
         public bool IsOption2 { get; set; }
+        private DataRow Kihon => dataManager.T.Tables["KIHON"].Rows[0];
 
-        /// <summary>
-        /// 白紙印刷：すべての帳票を項目名だけで
-        /// </summary>
+        // 白紙印刷：すべての帳票を項目名だけで
         public void Hakushi()
         {
-            this.hakushi = true;
-            new SozokuDocument(() => new[] { "S050F1" }.Concat(this.dataManager.T.Tables.Cast<DataTable>().Select(t => t.TableName)).SelectMany(this.Layout).ToList()).Print();
+            hakushi = true;
+            new SozokuDocument(new[] { "S050F1" }.Concat(dataManager.T.Tables.Cast<DataTable>().Select(t => t.TableName)).Select(Layout)).Print();
         }
 
-        /// <summary>
-        /// OCR印刷：相続税は S050F1 と S11F*、贈与税は印刷する行ごとに1ページ
-        /// </summary>
+        // OCR印刷：相続税は S050F1 と S11F*、贈与税は印刷する行ごとに1ページ
         public void OCR(string key_)
         {
             if (key_ == "OCR印刷（贈与税）")
-            {
-                new SozokuDocument(() => this.dataManager.T.Tables["KZYUZO1"].Select("F1=false").Select(this.ZouyoPage).ToList()).Print();
-            }
+                new SozokuDocument(dataManager.T.Tables["KZYUZO1"].Select("F1=false").Select(r => Page(DB.Caption("KZYUZO1"), new[] { r }).Concat(Zeirishi("贈与税")).ToArray())).Print();
             else
-            {
-                new SozokuDocument(() => new[] { "S050F1", "S11F21", "S11F10", "S11F20", "S11F30" }.SelectMany(this.Layout).ToList()).Print();
-            }
+                new SozokuDocument(new[] { "S050F1", "S11F21", "S11F10", "S11F20", "S11F30" }.Select(Layout)).Print();
         }
 
-        /// <summary>
-        /// 遺産分割協議書
-        /// </summary>
+        // 遺産分割協議書
         public void Isanbu()
         {
-            List<string> lines = new List<string> { "被相続人 " + this.Kihon["氏名"] + " の遺産について、相続人全員で協議した結果、", "次のとおり分割することに合意した。", "" };
-            foreach (string table in DB.補助台帳)
-            {
-                lines.AddRange(this.dataManager.T.Tables[table].Select().Select(r => DB.名称[table] + "　" + r["名称"] + "　" + r["金額"] + " 円"));
-            }
-            lines.AddRange(new[] { "", "令和　　年　　月　　日", "", "相続人　住所", "相続人　氏名　　　　　　　　　　　　　印" });
-            new SozokuDocument(() => new List<string[]> { new[] { "遺産分割協議書" }.Concat(lines).ToArray() }).Print();
+            new SozokuDocument(new[] { new[] { "遺産分割協議書", "被相続人 " + Kihon["氏名"] + " の遺産について、相続人全員で協議した結果、", "次のとおり分割することに合意した。", "" }
+                .Concat(DB.補助台帳.SelectMany(t => dataManager.T.Tables[t].Select().Select(r => DB.名称[t] + "　" + r["名称"] + "　" + r["金額"] + " 円")))
+                .Concat(new[] { "", "令和　　年　　月　　日", "", "相続人　住所", "相続人　氏名　　　　　　　　　　　　　印" }).ToArray() }).Print();
         }
 
-        /// <summary>
-        /// 帳票のプレビュー（page_ が -1 なら全ページ）
-        /// </summary>
+        // 帳票のプレビュー（帳票は1ページなので page_ によらない）
         public void Preview(string id_, int page_)
         {
-            SozokuDocument document = new SozokuDocument(() => page_ < 0 ? this.Layout(id_) : this.Layout(id_).GetRange(page_, 1));
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog(document, id_, this.IsOption2, this.Option2_Click))
-            {
-                dialog.ShowDialog(this.IsFormMain);
-            }
+            using (PrintPreviewDialog dialog = new PrintPreviewDialog(new SozokuDocument(new[] { id_ }.Select(Layout)), id_, IsOption2, Option2_Click))
+                dialog.ShowDialog(IsFormMain);
         }
 
-        private DataRow Kihon
-        {
-            get { return this.dataManager.T.Tables["KIHON"].Rows[0]; }
-        }
+        // 税理士名（その税の印字設定があるとき）
+        private IEnumerable<string> Zeirishi(string tax_) => hakushi || true.Equals(Kihon["印字" + tax_]) ? new[] { Item("税理士", Kihon["税理士"]) } : new string[0];
 
-        // 税理士名（印字設定でその税が印字するときだけ）
-        private IEnumerable<string> Zeirishi(string tax_)
-        {
-            return this.hakushi || true.Equals(this.Kihon["印字" + tax_]) ? new[] { this.Item("税理士", this.Kihon["税理士"]) } : new string[0];
-        }
+        private string Item(string label_, object value_) => label_ + "：" + (hakushi ? "" : value_);
 
-        private string Item(string label_, object value_)
-        {
-            return label_ + "：" + (this.hakushi ? "" : value_);
-        }
-
-        private string[] ZouyoPage(DataRow row_)
-        {
-            return new[] { "KZYUZO1 贈与税" }.Concat(row_.Table.Columns.Cast<DataColumn>().Select(c => this.Item(c.ColumnName, row_[c]))).Concat(this.Zeirishi("贈与税")).ToArray();
-        }
+        private string[] Page(string title_, IEnumerable<DataRow> rows_) =>
+            new[] { title_ }.Concat(rows_.SelectMany(r => r.Table.Columns.Cast<DataColumn>().Select(c => Item(c.ColumnName, r[c])).Concat(new[] { "" }))).ToArray();
 
         // S050F1 は申告書の要約、表の id はその表の行
-        private List<string[]> Layout(string id_)
+        private string[] Layout(string id_)
         {
             if (id_ == "S050F1")
-            {
-                return new List<string[]> { new[] { "S050F1 相続税の申告書", this.Item("被相続人", this.Kihon["氏名"]) }
-                    .Concat(this.Zeirishi("相続税")).Concat(new[] { this.Item("課税価格の合計額", this.dataManager["S11F30_T_1_2_1"].C) }).ToArray() };
-            }
-            DataTable table = this.dataManager.T.Tables[id_ == "KZYUZO" ? "KZYUZO1" : id_];
-            string name;
-            List<string> lines = new List<string> { table.TableName + " " + (DB.名称.TryGetValue(table.TableName, out name) ? name : "") };
-            foreach (DataRow row in this.hakushi ? new[] { table.NewRow() } : table.Select())
-            {
-                lines.AddRange(table.Columns.Cast<DataColumn>().Select(c => this.Item(c.ColumnName, row[c])));
-                lines.Add("");
-            }
-            return new List<string[]> { lines.ToArray() };
+                return new[] { "S050F1 相続税の申告書", Item("被相続人", Kihon["氏名"]) }.Concat(Zeirishi("相続税")).Concat(new[] { Item("課税価格の合計額", dataManager["S11F30_T_1_2_1"].C) }).ToArray();
+            DataTable table = dataManager.T.Tables[id_ == "KZYUZO" ? "KZYUZO1" : id_];
+            return Page(DB.Caption(table.TableName), hakushi ? new[] { table.NewRow() } : table.Select());
         }
     }
 
-    /// <summary>
-    /// 1ページ = 見出しと行の文字列
-    /// </summary>
+    // ページを描く（ページは印刷のたびに作り直す）
     public class SozokuDocument : PrintDocument
     {
-        private readonly Func<List<string[]>> layout;
+        private readonly IEnumerable<string[]> layout;
         private int page;
 
-        public SozokuDocument(Func<List<string[]>> layout_)
+        public SozokuDocument(IEnumerable<string[]> layout_)
         {
-            this.layout = layout_;
-            this.DocumentName = "Sozoku37";
+            layout = layout_;
         }
 
         public List<string[]> Pages { get; private set; }
 
         protected override void OnBeginPrint(PrintEventArgs e)
         {
-            this.Pages = this.layout();
-            this.page = 0;
+            Pages = layout.ToList();
+            page = 0;
             base.OnBeginPrint(e);
         }
 
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
-            string[] lines = this.Pages[this.page++];
+            string[] lines = Pages[page++];
             using (Font title = new Font("IPAGothic", 16), body = new Font("IPAGothic", 10))
             {
                 e.Graphics.DrawString(lines[0], title, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
                 for (int i = 1; i < lines.Length; i++)
-                {
                     e.Graphics.DrawString(lines[i], body, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top + (i + 2) * body.Height * 1.5f);
-                }
             }
-            e.HasMorePages = this.page < this.Pages.Count;
+            e.HasMorePages = page < Pages.Count;
         }
     }
 }

@@ -2,79 +2,58 @@ using System;
 using System.Data;
 using System.IO;
 using System.Linq;
+using Hand.Fendevio.DialogOptionSetting;
 
 namespace Hand.Fendevio.Lambda.DataManager
 {
-    /// <summary>
-    /// 案件データの管理（1案件 = データフォルダの &lt;id&gt;.xml）
-    /// </summary>
+    // 案件データ（1案件 = データフォルダの <id>.xml）
     public class LambdaDataManager
     {
-        private readonly Func<DataSet> create;
         private bool modified;
 
         public LambdaDataManager(DataSet first_, MessageManager messageManKobetu_)
         {
-            Type type = first_.GetType();
-            this.create = () => (DataSet)Activator.CreateInstance(type);
-            this.MessageManKobetu = messageManKobetu_;
-            this.SetT(first_, null);
+            MessageManKobetu = messageManKobetu_;
+            SetT(first_, null);
         }
 
         public event EventHandler ModifiedChanged;
         public DataSet T { get; private set; }
         public string FileName { get; private set; }
         public OldTSetVersionUpType OldTSetVersionUpType { get; set; }
-        public MessageManager MessageManKobetu { get; private set; }
-
-        /// <summary>
-        /// 情報演算で開いたときの再計算
-        /// </summary>
+        public MessageManager MessageManKobetu { get; }
+        // 情報演算で開いたときの再計算
         public Action Recalculation { get; set; }
 
         public bool Modified
         {
-            get { return this.modified; }
-            set { this.modified = value; this.ModifiedChanged?.Invoke(this, EventArgs.Empty); }
+            get => modified;
+            set { modified = value; ModifiedChanged?.Invoke(this, EventArgs.Empty); }
         }
 
-        /// <summary>
-        /// "表_列"：表の1行目の値
-        /// </summary>
-        public DataItem this[string name_]
-        {
-            get
-            {
-                int i = name_.IndexOf('_');
-                return new DataItem(this.T.Tables[name_.Substring(0, i)], name_.Substring(i + 1));
-            }
-        }
+        // "表_列"：表の1行目の値
+        public DataItem this[string name_] => new DataItem(T.Tables[name_.Remove(name_.IndexOf('_'))], name_.Substring(name_.IndexOf('_') + 1));
 
-        public void New()
-        {
-            this.SetT(this.create(), null);
-        }
+        public void New() => SetT(Create(), null);
 
         public void Open(string file_)
         {
-            this.SetT(this.Load(file_), file_);
-            if (this.OldTSetVersionUpType == OldTSetVersionUpType.情報演算)
-            {
-                this.Recalculation();
-            }
-            this.Modified = false;
+            SetT(Load(file_), file_);
+            if (OldTSetVersionUpType == OldTSetVersionUpType.情報演算)
+                Recalculation();
+            Modified = false;
         }
 
         public void Save()
         {
-            this.FileName = this.FileName ?? NewFileName(DialogOptionSetting.FormOptionSetting.DataFolder);
-            Save(this.T, this.FileName);
-            this.Modified = false;
+            FileName = FileName ?? NewFileName(FormOptionSetting.DataFolder);
+            Save(T, FileName);
+            Modified = false;
         }
 
         public DataSet Load(string file_)
         {
-            DataSet ds = this.create();
+            DataSet ds = Create();
             ds.Clear();
             ds.ReadXml(file_);
             ds.AcceptChanges();
@@ -94,9 +73,7 @@ namespace Hand.Fendevio.Lambda.DataManager
             return file;
         }
 
-        /// <summary>
-        /// フォルダの案件の一覧（ファイル、氏名、ステータス、更新日時）
-        /// </summary>
+        // フォルダの案件の一覧
         public DataTable CaseList(string folder_)
         {
             DataTable list = new DataTable();
@@ -104,33 +81,30 @@ namespace Hand.Fendevio.Lambda.DataManager
             list.Columns.Add("氏名");
             list.Columns.Add("ステータス");
             list.Columns.Add("更新日時", typeof(DateTime));
-            if (Directory.Exists(folder_))
+            foreach (string file in Directory.Exists(folder_) ? Directory.GetFiles(folder_, "*.xml").OrderBy(f => f) : Enumerable.Empty<string>())
             {
-                foreach (string file in Directory.GetFiles(folder_, "*.xml").OrderBy(f => f))
-                {
-                    DataRow kihon = this.Load(file).Tables["KIHON"].Rows[0];
-                    list.Rows.Add(Path.GetFileName(file), kihon["氏名"], kihon["ステータス"], File.GetLastWriteTime(file));
-                }
+                DataRow kihon = Load(file).Tables["KIHON"].Rows[0];
+                list.Rows.Add(Path.GetFileName(file), kihon["氏名"], kihon["ステータス"], File.GetLastWriteTime(file));
             }
             return list;
         }
 
+        private DataSet Create() => (DataSet)Activator.CreateInstance(T.GetType());
+
         private void SetT(DataSet t_, string file_)
         {
-            this.T = t_;
-            this.FileName = file_;
+            T = t_;
+            FileName = file_;
             foreach (DataTable table in t_.Tables)
             {
-                table.RowChanged += (s, e) => this.Modified = true;
-                table.RowDeleted += (s, e) => this.Modified = true;
+                table.RowChanged += (s, e) => Modified = true;
+                table.RowDeleted += (s, e) => Modified = true;
             }
-            this.Modified = false;
+            Modified = false;
         }
     }
 
-    /// <summary>
-    /// 表の1行目の列の値（空は0）
-    /// </summary>
+    // 表の1行目の列の値（空は0）
     public class DataItem
     {
         private readonly DataTable table;
@@ -138,20 +112,18 @@ namespace Hand.Fendevio.Lambda.DataManager
 
         public DataItem(DataTable table_, string column_)
         {
-            this.table = table_;
-            this.column = column_;
+            table = table_;
+            column = column_;
         }
 
         public decimal C
         {
-            get { return this.table.Rows.Count == 0 || this.table.Rows[0][this.column] is DBNull ? 0 : Convert.ToDecimal(this.table.Rows[0][this.column]); }
+            get => table.Rows.Count == 0 || table.Rows[0][column] is DBNull ? 0 : Convert.ToDecimal(table.Rows[0][column]);
             set
             {
-                if (this.table.Rows.Count == 0)
-                {
-                    this.table.Rows.Add();
-                }
-                this.table.Rows[0][this.column] = value;
+                if (table.Rows.Count == 0)
+                    table.Rows.Add();
+                table.Rows[0][column] = value;
             }
         }
     }

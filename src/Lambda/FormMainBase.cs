@@ -1,3 +1,4 @@
+using System;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -8,22 +9,16 @@ using Hand.Fendevio.Lambda.DataManager;
 
 namespace Hand.Fendevio.Lambda
 {
-    /// <summary>
-    /// データを開いたときのバージョンアップ処理
-    /// </summary>
+    // データを開いたときのバージョンアップ処理
     public enum OldTSetVersionUpType { 無し, 情報演算 }
 
-    /// <summary>
-    /// データ一覧の列設定
-    /// </summary>
+    // データ一覧の列設定
     public delegate void DataListColumnSet(UserControlDataList dataList_, bool checkUse_);
 
-    /// <summary>
-    /// メイン画面の基本クラス（MDI親）
-    /// </summary>
+    // メイン画面の基本クラス（MDI親）
     public class FormMainBase : Form
     {
-        // 画面に結び付くツール（画面がないときは使用不可）
+        // 画面に結び付くツール（画面がないときは使えない）
         private static readonly string[] formTools = { "最初", "前へ", "次へ", "最後", "データ一覧", "データ受入", "テキスト出力", "印刷プレビュー", "印字設定" };
 
         protected LambdaDataManager _dataManager;
@@ -34,121 +29,81 @@ namespace Hand.Fendevio.Lambda
 
         public FormMainBase()
         {
-            this.IsMdiContainer = true;
-            this.ultraToolbarsManager1 = new UltraToolbarsManager(this);
-            this._dataManager = new LambdaDataManager(this.CreateData(), this.messageManagerKobetu);
-            this._dataManager.ModifiedChanged += (s, e) => this.Text = this.Text.TrimEnd(' ', '*') + (this._dataManager.Modified ? " *" : "");
-            this.MdiChildActivate += (s, e) => this.MenuEnableSet();
+            IsMdiContainer = true;
+            ultraToolbarsManager1 = new UltraToolbarsManager(this);
+            _dataManager = new LambdaDataManager(CreateData(), messageManagerKobetu);
+            _dataManager.ModifiedChanged += (s, e) => Text = Text.TrimEnd(' ', '*') + (_dataManager.Modified ? " *" : "");
+            MdiChildActivate += (s, e) => MenuEnableSet();
         }
 
-        /// <summary>
-        /// 新しい案件のデータ
-        /// </summary>
-        protected virtual DataSet CreateData() { return new DataSet(); }
+        protected virtual DataSet CreateData() => new DataSet();
 
-        /// <summary>
-        /// 帳票のツールか
-        /// </summary>
-        protected virtual bool IsTyohyo(string key_) { return false; }
+        protected virtual bool IsTyohyo(string key_) => false;
 
-        /// <summary>
-        /// 帳票の画面を作ります
-        /// </summary>
-        protected virtual Form CreateTyohyo(string key_) { return null; }
+        protected virtual Form CreateTyohyo(string key_) => null;
 
-        /// <summary>
-        /// 共通のコマンド
-        /// </summary>
+        // 共通のコマンド
         protected void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
         {
-            switch (e.Tool.Key)
+            if (e.Tool.Key == "新規作成")
             {
-                case "新規作成":
-                    this.CloseMdiChildren();
-                    this._dataManager.New();
-                    break;
-                case "保存":
-                    this._dataManager.Save();
-                    break;
-                default:
-                    if (this.IsTyohyo(e.Tool.Key))
-                    {
-                        this.ShowTyohyo(e.Tool.Key);
-                    }
-                    break;
+                CloseMdiChildren();
+                _dataManager.New();
             }
+            else if (e.Tool.Key == "保存")
+                _dataManager.Save();
+            else if (IsTyohyo(e.Tool.Key))
+                ShowTyohyo(e.Tool.Key);
         }
 
-        /// <summary>
-        /// 帳票を開くか、開いていればアクティブにします
-        /// </summary>
+        // 帳票を開くか、開いていればアクティブにする
         protected void ShowTyohyo(string key_)
         {
-            Form form = this.MdiChildren.FirstOrDefault(f => f.Name.Split('_')[0] == key_);
+            Form form = MdiChildren.FirstOrDefault(f => f.Name.Split('_')[0] == key_);
             if (form == null)
             {
-                form = this.CreateTyohyo(key_);
+                form = CreateTyohyo(key_);
                 form.Name = key_ + "_1";
-                form.Text = this.ultraToolbarsManager1.Tools[key_].SharedProps.Caption;
+                form.Text = ultraToolbarsManager1.Tools[key_].SharedProps.Caption;
                 form.MdiParent = this;
                 // タブ表示中は最大化して開く
-                if (((StateButtonTool)this.ultraToolbarsManager1.Tools["タブ表示"]).Checked)
-                {
+                if (((StateButtonTool)ultraToolbarsManager1.Tools["タブ表示"]).Checked)
                     form.WindowState = FormWindowState.Maximized;
-                }
                 form.Show();
             }
             form.Activate();
         }
 
-        /// <summary>
-        /// 入力中の画面が確定できないときは true（コマンドを実行しない）
-        /// </summary>
-        protected bool ultraToolbarsManager1_ToolClick_Check(string key_)
-        {
-            return this.IsNeedCheckProc(this.ActiveMdiChild);
-        }
+        protected bool ultraToolbarsManager1_ToolClick_Check(string key_) => IsNeedCheckProc(ActiveMdiChild);
 
-        /// <summary>
-        /// 画面の入力内容が確定できないときは true
-        /// </summary>
+        // 画面の入力が確定できないときは true
         protected bool IsNeedCheckProc(Form form_)
         {
-            FormMDIBase mdi = form_ as FormMDIBase;
-            if (mdi == null || mdi.Commit())
-            {
+            if (!(form_ is FormMDIBase) || ((FormMDIBase)form_).Commit())
                 return false;
-            }
-            this.messageManagerLambda.MessageShow("LAMBDA001");
+            messageManagerLambda.MessageShow("LAMBDA001");
             return true;
         }
 
         protected bool FormOpenShowProc(FormSearch form_, string title_, string helpId_, DialogPropertyEdit propEditor_)
         {
-            if (this.ShowSearch(form_, title_, propEditor_) != DialogResult.OK || form_.SelectedFile == null)
-            {
+            if (ShowSearch(form_, title_, propEditor_) != DialogResult.OK || form_.SelectedFile == null)
                 return false;
-            }
-            this.CloseMdiChildren();
-            this._dataManager.Open(form_.SelectedFile);
+            CloseMdiChildren();
+            _dataManager.Open(form_.SelectedFile);
             return true;
         }
 
-        /// <summary>
-        /// 選んだ案件を変換して新しい案件として保存します
-        /// </summary>
-        protected void FormKurikoshiShowProc(FormConvert form_, System.Action<DataSet> convert_, string title_, string helpId_, DialogPropertyEdit propEditor_)
+        // チェックした案件を変換して新しい案件として保存
+        protected void FormKurikoshiShowProc(FormConvert form_, Action<DataSet> convert_, string title_, string helpId_, DialogPropertyEdit propEditor_)
         {
-            if (this.ShowSearch(form_, title_, propEditor_) != DialogResult.OK)
-            {
-                return;
-            }
-            foreach (string file in form_.CheckedFiles)
-            {
-                DataSet ds = this._dataManager.Load(file);
-                convert_(ds);
-                LambdaDataManager.Save(ds, LambdaDataManager.NewFileName(FormOptionSetting.DataFolder));
-            }
+            if (ShowSearch(form_, title_, propEditor_) == DialogResult.OK)
+                foreach (string file in form_.CheckedFiles)
+                {
+                    DataSet ds = _dataManager.Load(file);
+                    convert_(ds);
+                    LambdaDataManager.Save(ds, LambdaDataManager.NewFileName(FormOptionSetting.DataFolder));
+                }
         }
 
         protected void FormBackUpShowProc(FormBackup form_, string title_)
@@ -157,101 +112,99 @@ namespace Hand.Fendevio.Lambda
             form_.ShowDialog(this);
         }
 
-        /// <summary>
-        /// 削除（チェックした案件）またはステータス変更（選択した案件）
-        /// </summary>
+        // 削除（チェックした案件）かステータス変更（選んだ案件）
         protected void DeleteStatusFormShowProc(FormSearch form_, DialogPropertyEdit propEditor_)
         {
-            if (this.ShowSearch(form_, form_.Text, propEditor_) != DialogResult.OK)
-            {
+            if (ShowSearch(form_, form_.Text, propEditor_) != DialogResult.OK)
                 return;
-            }
-            if (form_ is FormDelete)
+            if (!(form_ is FormDelete))
             {
-                string[] files = form_.CheckedFiles;
-                if (files.Length > 0 && this.messageManagerLambda.MessageShow("LAMBDA002", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                {
-                    foreach (string file in files)
-                    {
-                        File.Delete(file);
-                    }
-                }
+                if (form_.SelectedFile != null)
+                    form_.EditProperty(form_.SelectedFile);
             }
-            else if (form_.SelectedFile != null)
-            {
-                form_.EditProperty(form_.SelectedFile);
-            }
+            else if (form_.CheckedFiles.Length > 0 && messageManagerLambda.MessageShow("LAMBDA002", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                foreach (string file in form_.CheckedFiles)
+                    File.Delete(file);
         }
 
-        /// <summary>
-        /// チェックした案件の税理士を設定の税理士名にします
-        /// </summary>
+        // チェックした案件の税理士を設定の税理士名にする
         protected void ZeirishiIkkatuProc(FormSearch form_, DataListColumnSet columnSet_)
         {
             form_.CheckUse = true;
             columnSet_(form_.DataList, true);
-            if (this.ShowSearch(form_, "税理士基本情報一括変更", null) != DialogResult.OK)
-            {
-                return;
-            }
-            foreach (string file in form_.CheckedFiles)
-            {
-                DataSet ds = this._dataManager.Load(file);
-                ds.Tables["KIHON"].Rows[0]["税理士"] = FormOptionSetting.ZeirishiName;
-                LambdaDataManager.Save(ds, file);
-            }
+            if (ShowSearch(form_, "税理士基本情報一括変更", null) == DialogResult.OK)
+                foreach (string file in form_.CheckedFiles)
+                {
+                    DataSet ds = _dataManager.Load(file);
+                    ds.Tables["KIHON"].Rows[0]["税理士"] = FormOptionSetting.ZeirishiName;
+                    LambdaDataManager.Save(ds, file);
+                }
         }
 
-        protected void OptionFormShowProc(FormOptionSetting form_)
-        {
-            form_.ShowDialog(this);
-        }
+        protected void OptionFormShowProc(FormOptionSetting form_) => form_.ShowDialog(this);
 
         private DialogResult ShowSearch(FormSearch form_, string title_, DialogPropertyEdit propEditor_)
         {
             form_.Text = title_;
             form_.PropertyEdit = propEditor_;
-            form_.DataManager = this._dataManager;
+            form_.DataManager = _dataManager;
             return form_.ShowDialog(this);
         }
 
-        protected bool GetProcessSelectToolEnable(string key_, string formName_)
-        {
-            return formName_ != null || !formTools.Contains(key_.TrimStart('T', 'M'));
-        }
+        protected bool GetProcessSelectToolEnable(string key_, string formName_) => formName_ != null || !formTools.Contains(key_.TrimStart('T', 'M'));
 
         protected void MenuEnableSet()
         {
-            string formName = this.ActiveMdiChild == null ? null : this.ActiveMdiChild.Name;
-            foreach (ToolBase tool in this.ultraToolbarsManager1.Tools)
-            {
-                tool.SharedProps.Enabled = this.GetProcessSelectToolEnable(tool.Key, formName);
-            }
+            foreach (ToolBase tool in ultraToolbarsManager1.Tools)
+                tool.SharedProps.Enabled = GetProcessSelectToolEnable(tool.Key, ActiveMdiChild?.Name);
         }
 
-        protected void MdiChildAfterCloseProc()
-        {
-            this.MenuEnableSet();
-        }
+        protected void MdiChildAfterCloseProc() => MenuEnableSet();
 
         protected void RedrawMDIChildren()
         {
-            foreach (FormMDIBase mdi in this.MdiChildren.OfType<FormMDIBase>())
-            {
+            foreach (FormMDIBase mdi in MdiChildren.OfType<FormMDIBase>())
                 mdi.BindingSource.ResetBindings(false);
-            }
         }
 
-        protected void SetMenuList(string key_, string caption_)
-        {
-            this.ultraToolbarsManager1.Tools[key_].SharedProps.Caption = caption_;
-        }
+        protected void SetMenuList(string key_, string caption_) => ultraToolbarsManager1.Tools[key_].SharedProps.Caption = caption_;
 
         private void CloseMdiChildren()
         {
-            foreach (Form form in this.MdiChildren)
-            {
+            foreach (Form form in MdiChildren)
                 form.Close();
+        }
+    }
+
+    // 帳票の画面（MDI子）：案件の表を一覧で入力する
+    public class FormMDIBase : Form
+    {
+        public readonly BindingSource BindingSource = new BindingSource();
+        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
+
+        public FormMDIBase(LambdaDataManager dataManager_, string table_)
+        {
+            BindingSource.DataSource = dataManager_.T;
+            BindingSource.DataMember = table_;
+            grid.DataSource = BindingSource;
+            // 確定できない値はセルに残し、Commit が false を返す
+            grid.DataError += (s, e) => e.ThrowException = false;
+            Controls.Add(grid);
+        }
+
+        // 入力中の値を確定する（できないときは false）
+        public bool Commit()
+        {
+            try
+            {
+                if (!grid.EndEdit())
+                    return false;
+                BindingSource.EndEdit();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
             }
         }
     }

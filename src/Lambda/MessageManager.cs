@@ -1,41 +1,27 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Hand.Fendevio.Lambda
 {
-    /// <summary>
-    /// メッセージ（プログラムと同じフォルダのメッセージファイル：ID TAB 文言）
-    /// </summary>
+    // メッセージ（プログラムと同じフォルダのファイル：ID TAB 文言）
     public class MessageManager
     {
-        private readonly Dictionary<string, string> messages = new Dictionary<string, string>();
+        private readonly System.Collections.Generic.Dictionary<string, string> messages;
 
         public MessageManager(string file_)
         {
-            foreach (string line in File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file_)))
-            {
-                string[] item = line.Split('\t');
-                this.messages[item[0]] = item[1];
-            }
+            messages = File.ReadAllLines(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, file_)).Select(l => l.Split('\t')).ToDictionary(m => m[0], m => m[1]);
         }
 
-        public DialogResult MessageShow(string id_, MessageBoxButtons buttons_ = MessageBoxButtons.OK)
-        {
-            return MessageBox.Show(this.messages[id_], "相続税・贈与税 [" + id_ + "]", buttons_);
-        }
+        public DialogResult MessageShow(string id_, MessageBoxButtons buttons_ = MessageBoxButtons.OK) => MessageBox.Show(messages[id_], "相続税・贈与税 [" + id_ + "]", buttons_);
 
-        public static void SimpleMessageShow(string title_, string caption_, string text_)
-        {
-            MessageBox.Show(caption_ + Environment.NewLine + Environment.NewLine + text_, title_);
-        }
+        public static void SimpleMessageShow(string title_, string caption_, string text_) => MessageBox.Show(caption_ + "\n\n" + text_, title_);
     }
 
-    /// <summary>
-    /// ヘルプ（プログラムと同じフォルダの Help.pdf）
-    /// </summary>
+    // ヘルプ（プログラムと同じフォルダの Help.pdf）
     public static class ShowHelp
     {
         public static void ShowPDFHelp(int page_)
@@ -49,16 +35,11 @@ namespace Hand.Fendevio.Lambda
         }
     }
 
-    /// <summary>
-    /// ライセンス情報（プログラムと同じフォルダの License.dat の使用者）
-    /// </summary>
+    // ライセンス（プログラムと同じフォルダの License.dat の使用者）
     public class LicenseDataManager
     {
         private static readonly string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "License.dat");
 
-        public string UserName
-        {
-            get { return File.Exists(file) ? File.ReadAllLines(file)[0] : null; }
-        }
+        public string UserName => File.Exists(file) ? File.ReadAllLines(file)[0] : null;
     }
 }
