@@ -81,6 +81,7 @@ namespace Infragistics.Win.UltraWinToolbars
         {
             if (place == Toolbar) tool.SharedProps.Item = new ToolStripButton();
             tool.Manager = this;
+            tool.SharedProps.Item.Name = tool.Key;
             tool.SharedProps.Caption = caption;
             tool.SharedProps.Item.Click += (s, e) => tool.OnClick();
             if (tool is PopupMenuTool)

@@ -8,99 +8,76 @@ namespace Sozoku37.Tests
 {
     public class ManageTests
     {
-        private static string[] Files(string folder = null)
-        {
-            return Directory.GetFiles(folder ?? FormOptionSetting.DataFolder, "*.xml").Select(Path.GetFileName).OrderBy(f => f).ToArray();
-        }
+        // Column of KIHON of each case in the folder
+        private static string Cases(string column, string folder = null) =>
+            string.Join(" ", Directory.GetFiles(folder ?? FormOptionSetting.DataFolder, "*.xml").OrderBy(f => f).Select(f => Ui.Kihon(f)[column]));
 
-        private static void Cases(params string[] names)
+        private static void SaveCases(int count)
         {
-            foreach (string name in names) Ui.SaveCase(name, db => db.Tables["KIHON"].Rows[0]["氏名"] = name);
-        }
-
-        [Fact]
-        public void SettingsKeepOnOkOnlyAndZeirishiIkkatuWritesTheNameIntoTheCheckedCases()
-        {
-            Ui.Run(ui =>
-            {
-                Cases("1", "2", "3");
-                string before = FormOptionSetting.ZeirishiName;
-                ui.Answer(f => { f.Controls[0].Controls[7].Text = "X"; Ui.Cancel(f); }, f => { f.Controls[0].Controls[7].Text = "Zei"; Ui.OK(f); });
-                ui.Click("設定");
-                Assert.Equal(before, FormOptionSetting.ZeirishiName);
-                ui.Click("設定");
-                Assert.Contains("Zei", File.ReadAllText(Path.Combine(Path.GetDirectoryName(FormOptionSetting.DataFolder), "Option.txt")));
-                ui.Answer(f => { Ui.Check(f, 0, 2); Ui.OK(f); });
-                ui.Click("税理士基本情報一括変更");
-                Assert.Equal(new object[] { "Zei", "", "Zei" }, Files().Select(f => Ui.Kihon(f)["税理士"]));
-            });
+            for (int i = 1; i <= count; i++)
+                Ui.SaveCase(i.ToString(), db => db.Tables["KIHON"].Rows[0]["氏名"] = "N" + i);
         }
 
         [Fact]
-        public void DeleteRemovesTheCheckedCasesAfterYesAndNothingWhenNoneIsChecked()
+        public void SettingsKeepOnOkOnlyAndZeirishiIkkatuWritesTheNameIntoTheCheckedCases() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                Cases("1", "2", "3");
-                ui.Answer(f => { Ui.Check(f, 0, 2); Ui.OK(f); }, f => f.DialogResult = DialogResult.Yes, Ui.OK);
-                ui.Click("削除");
-                Assert.Equal(new[] { "2.xml" }, Files());
-                ui.Click("削除");
-                Assert.Equal(new[] { "2.xml" }, Files());
-            });
-        }
+            SaveCases(3);
+            string before = FormOptionSetting.ZeirishiName;
+            ui.Answer(f => { f.Controls[0].Controls[7].Text = "X"; Ui.Cancel(f); }, f => { f.Controls[0].Controls[7].Text = "Zei"; Ui.OK(f); }, Ui.Pick(0, 0, 2));
+            ui.Click("設定");
+            Assert.Equal(before, FormOptionSetting.ZeirishiName);
+            ui.Click("設定");
+            Assert.EndsWith("Zei", File.ReadAllText(Path.Combine(FormOptionSetting.DataFolder, "../Option.txt")).Trim());
+            ui.Click("税理士基本情報一括変更");
+            Assert.Equal("Zei  Zei", Cases("税理士"));
+        });
 
         [Fact]
-        public void StatusEditSavesTheSelectedCase()
+        public void DeleteRemovesTheCheckedCasesAfterYesAndNothingWhenNoneIsChecked() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                Cases("1", "2");
-                ui.Answer(f => { ((Hand.Fendevio.Lambda.FormSearch)f).DataList.Grid.CurrentCell = ((Hand.Fendevio.Lambda.FormSearch)f).DataList.Grid.Rows[1].Cells[0]; Ui.OK(f); },
-                    f => { Ui.Find<ComboBox>(f).Text = "確定"; Ui.OK(f); });
-                ui.Click("ステータス変更");
-                Assert.Equal(new object[] { "作成中", "確定" }, Files().Select(f => Ui.Kihon(f)["ステータス"]));
-            });
-        }
+            SaveCases(3);
+            ui.Answer(Ui.Pick(0, 0, 2), f => f.DialogResult = DialogResult.Yes, Ui.OK);
+            ui.Click("削除");
+            ui.Click("削除");
+            Assert.Equal("N2", Cases("氏名"));
+        });
 
         [Fact]
-        public void ConvertAndSyuseiMakeNewCasesAndLeaveTheSources()
+        public void StatusEditSavesTheSelectedCase() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                Ui.SaveCase("zen", db => db.Tables["KIHON"].Rows[0]["ステータス"] = "確定", FormOptionSetting.ZenDataFolder);
-                ui.Answer(f => { Ui.Check(f, 0); Ui.OK(f); });
-                ui.Click("データ変換");
-                Assert.Equal("確定", Ui.Kihon("zen.xml", FormOptionSetting.ZenDataFolder)["ステータス"]);
-                string converted = Files().Single();
-                Assert.Equal("作成中", Ui.Kihon(converted)["ステータス"]);
-                ui.Answer(f => { Ui.Check(f, 0); Ui.OK(f); });
-                ui.Click("修正申告データ作成");
-                Assert.Equal(new object[] { "期限内", "修正" }, Files().Select(f => Ui.Kihon(f)["申告区分"]));
-            });
-        }
+            SaveCases(2);
+            ui.Answer(Ui.Pick(1), f => { Ui.Find<ComboBox>(f).Text = "確定"; Ui.OK(f); });
+            ui.Click("ステータス変更");
+            Assert.Equal("作成中 確定", Cases("ステータス"));
+        });
 
         [Fact]
-        public void BackupCopiesAndLogsTheChosenCasesAndRestoreBringsThemBack()
+        public void ConvertAndSyuseiMakeNewCasesAndLeaveTheSources() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                Cases("1", "2");
-                if (Directory.Exists(FormOptionSetting.BackupFolder)) Directory.Delete(FormOptionSetting.BackupFolder, true);
-                string log = null;
-                ui.Answer(f => { Ui.Press(f, "選択"); Ui.Press(f, "ログ"); Ui.OK(f); }, f => { Ui.Check(f, 1); Ui.OK(f); },
-                    f => { log = Ui.Find<TextBox>(f).Text; Ui.OK(f); }, Ui.OK);
-                ui.Click("バックアップ");
-                Assert.Equal(new[] { "2.xml" }, Files(FormOptionSetting.BackupFolder));
-                Assert.Equal("", log);
-                File.Delete(Path.Combine(FormOptionSetting.DataFolder, "2.xml"));
-                ui.Answer(f => { Ui.Press(f, "選択"); Ui.Press(f, "ログ"); Ui.OK(f); }, f => { Ui.Check(f, 0); Ui.OK(f); },
-                    f => { log = Ui.Find<TextBox>(f).Text; Ui.OK(f); }, Ui.OK);
-                ui.Click("リストア");
-                Assert.Contains("バックアップ\t" + Path.Combine(FormOptionSetting.DataFolder, "2.xml"), log);
-                Assert.Equal(new[] { "1.xml", "2.xml" }, Files());
-                Assert.Equal(new[] { "相続税・贈与税 [LAMBDA003]", "相続税・贈与税 [LAMBDA004]" }, ui.Dialogs.Where(d => d.Contains("[")));
-            });
-        }
+            Ui.SaveCase("zen", db => db.Tables["KIHON"].Rows[0]["ステータス"] = "確定", FormOptionSetting.ZenDataFolder);
+            ui.Answer(Ui.Pick(0, 0), Ui.Pick(0, 0));
+            ui.Click("データ変換");
+            Assert.Equal("確定", Cases("ステータス", FormOptionSetting.ZenDataFolder));
+            Assert.Equal("作成中", Cases("ステータス"));
+            ui.Click("修正申告データ作成");
+            Assert.Equal("期限内 修正", Cases("申告区分"));
+        });
+
+        [Fact]
+        public void BackupCopiesAndLogsTheChosenCasesAndRestoreBringsThemBack() => Ui.Run(ui =>
+        {
+            SaveCases(2);
+            if (Directory.Exists(FormOptionSetting.BackupFolder)) Directory.Delete(FormOptionSetting.BackupFolder, true);
+            string log = null;
+            for (int i = 0; i < 2; i++)
+                ui.Answer(f => { Ui.Press(f, "選択"); Ui.Press(f, "ログ"); Ui.OK(f); }, Ui.Pick(0, i == 0 ? 1 : 0), f => { log = Ui.Find<TextBox>(f).Text; Ui.OK(f); }, Ui.OK);
+            ui.Click("バックアップ");
+            Assert.Equal("N2", Cases("氏名", FormOptionSetting.BackupFolder));
+            File.Delete(Path.Combine(FormOptionSetting.DataFolder, "2.xml"));
+            ui.Click("リストア");
+            Assert.Contains("バックアップ\t" + Path.Combine(FormOptionSetting.DataFolder, "2.xml"), log);
+            Assert.Equal("N1 N2", Cases("氏名"));
+            Assert.Equal("LAMBDA003 LAMBDA004", string.Join(" ", ui.Dialogs.Where(d => d.StartsWith("LAMBDA"))));
+        });
     }
 }

@@ -16,103 +16,79 @@ namespace Sozoku37.Tests
         // A new case with gift rows A, B and C, its 贈与税 form active
         private static FormMDIBase Gifts(Ui ui)
         {
-            ui.Click("基本情報");
-            DataTable gifts = ((DataSet)((FormMDIBase)ui.Main.ActiveMdiChild).BindingSource.DataSource).Tables["KZYUZO1"];
-            foreach (string name in new[] { "A", "B", "C" }) gifts.Rows.Add(false, name, 100m);
-            ui.Click("贈与税");
+            foreach (string name in new[] { "A", "B", "C" })
+                ui.Data().Tables["KZYUZO1"].Rows.Add(false, name, 100m);
+            ui.Click("KZYUZO");
             return (FormMDIBase)ui.Main.ActiveMdiChild;
         }
 
         [Fact]
-        public void VersionInfoShowsTheVersionAndNoLicenceHolder()
+        public void VersionInfoShowsTheVersionAndNoLicenceHolder() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                ui.Answer(f => { Assert.Matches("Sozoku37.exe [0-9.]+(.|\n)*使用者：未登録", Ui.Find<Label>(f).Text); Ui.OK(f); });
-                ui.Click("バージョン情報");
-                Assert.Equal(new[] { "バージョン情報" }, ui.Dialogs);
-            });
-        }
+            ui.Answer(f => { Assert.Matches("Sozoku37.exe [0-9.]+(.|\n)*使用者：未登録", Ui.Find<Label>(f).Text); Ui.OK(f); });
+            ui.Click("バージョン情報");
+            Assert.Equal("バージョン情報", ui.Dialogs.Single());
+        });
 
         [Fact]
-        public void SystemInfoPutsTheProcessorIntoTheClipboardOnOneLine()
+        public void SystemInfoPutsTheProcessorIntoTheClipboardOnOneLine() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                ui.Answer(Ui.OK);
-                ui.Click("SystemInfo");
-                Assert.Matches("^Sozoku37.exe,.*&br;Processor Name,.+&br;Processor ClockSpeed,[0-9]+&br;", Clipboard.GetText());
-                Assert.Equal(new[] { "システム情報" }, ui.Dialogs);
-            });
-        }
+            ui.Answer(Ui.OK);
+            ui.Click("SystemInfo");
+            Assert.Matches("^Sozoku37.exe,.*&br;Processor Name,.+&br;Processor ClockSpeed,[0-9]+&br;", Clipboard.GetText());
+            Assert.Equal("システム情報", ui.Dialogs.Single());
+        });
 
         [Fact]
-        public void HelpOpensTheHelpPdfInTheViewer()
+        public void HelpOpensTheHelpPdfInTheViewer() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                ui.Click("目次");
-                for (int i = 0; i < 50 && Process.GetProcessesByName("mupdf-x11").Length == 0; i++) Thread.Sleep(200);
-                Process viewer = Process.GetProcessesByName("mupdf-x11").Single();
-                viewer.Kill();
-            });
-        }
+            ui.Click("目次");
+            for (int i = 0; i < 50 && Process.GetProcessesByName("mupdf-x11").Length == 0; i++) Thread.Sleep(200);
+            Process.GetProcessesByName("mupdf-x11").Single().Kill();
+        });
 
         [Fact]
-        public void DebugWindowLogsEveryCommandAndOpensAnewAfterClosing()
+        public void DebugWindowLogsEveryCommandAndOpensAnewAfterClosing() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                ui.Click("デバッグ画面");
-                FormDebug debug = Application.OpenForms.OfType<FormDebug>().Single();
-                ui.Click("基本情報");
-                Assert.EndsWith("ultraToolbarsManager1_ToolClick  -  KIHON", (string)Ui.Find<ListBox>(debug).Items.Cast<object>().Last());
-                debug.Close();
-                ui.Click("デバッグ画面");
-                Assert.True(Application.OpenForms.OfType<FormDebug>().Single().Visible);
-            });
-        }
+            ui.Click("デバッグ画面");
+            FormDebug debug = Application.OpenForms.OfType<FormDebug>().Single();
+            ui.Click("KIHON");
+            Assert.EndsWith("ultraToolbarsManager1_ToolClick  -  KIHON", (string)Ui.Find<ListBox>(debug).Items.Cast<object>().Last());
+            debug.Close();
+            ui.Click("デバッグ画面");
+            Assert.True(Application.OpenForms.OfType<FormDebug>().Single().Visible);
+        });
 
         [Fact]
-        public void RowDataMonitorFollowsTheCurrentRow()
+        public void RowDataMonitorFollowsTheCurrentRow() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                Gifts(ui);
-                ui.Click("RowDataMonitor");
-                ListBox values = Ui.Find<ListBox>(Application.OpenForms.OfType<RowDebugForm>().Single());
-                Assert.Contains("受贈者 = A", values.Items.Cast<string>());
-                ui.Click("次へ");
-                Assert.Contains("受贈者 = B", values.Items.Cast<string>());
-            });
-        }
+            Gifts(ui);
+            ui.Click("RowDataMonitor");
+            ListBox values = Ui.Find<ListBox>(Application.OpenForms.OfType<RowDebugForm>().Single());
+            Assert.Contains("受贈者 = A", values.Items.Cast<string>());
+            ui.Click("M次へ");
+            Assert.Contains("受贈者 = B", values.Items.Cast<string>());
+        });
 
         [Fact]
-        public void DbDataCreateAddsRowsToTheChosenTable()
+        public void DbDataCreateAddsRowsToTheChosenTable() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                FormMDIBase form = Gifts(ui);
-                ui.Answer(f => { Ui.Find<ComboBox>(f).Text = "KZYUZO1"; Ui.Find<NumericUpDown>(f).Value = 2; Ui.OK(f); });
-                ui.Click("ＤＢデータ作成");
-                Assert.Equal(new object[] { "A", "B", "C", "受贈者4", "受贈者5" }, form.BindingSource.List.Cast<DataRowView>().Select(r => r["受贈者"]));
-            });
-        }
+            FormMDIBase form = Gifts(ui);
+            ui.Answer(f => { Ui.Find<ComboBox>(f).Text = "KZYUZO1"; Ui.Find<NumericUpDown>(f).Value = 2; Ui.OK(f); });
+            ui.Click("ＤＢデータ作成");
+            Assert.Equal("A B C 受贈者4 受贈者5", string.Join(" ", form.BindingSource.List.Cast<DataRowView>().Select(r => r["受贈者"])));
+        });
 
         [Fact]
-        public void TextOutputWritesTheFormsTableAndDataImportAddsItsRows()
+        public void TextOutputWritesTheFormsTableAndDataImportAddsItsRows() => Ui.Run(ui =>
         {
-            Ui.Run(ui =>
-            {
-                FormMDIBase form = Gifts(ui);
-                string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".txt");
-                ui.Answer(Ui.FileDialog(file));
-                ui.Click("テキスト出力(&X)", true);
-                Assert.Equal(new[] { "F1\t受贈者\t贈与額", "False\tA\t100", "False\tB\t100", "False\tC\t100" }, File.ReadAllLines(file));
-                ui.Answer(Ui.FileDialog(file));
-                ui.Click("データ受入(&T)");
-                Assert.Equal(6, form.BindingSource.Count);
-            });
-        }
+            FormMDIBase form = Gifts(ui);
+            string file = Path.GetTempFileName() + ".txt";
+            ui.Answer(Ui.FileDialog(file), Ui.FileDialog(file));
+            ui.Click("Tテキスト出力");
+            Assert.Equal("F1\t受贈者\t贈与額 False\tA\t100 False\tB\t100 False\tC\t100", string.Join(" ", File.ReadAllLines(file)));
+            ui.Click("Mデータ受入");
+            Assert.Equal(6, form.BindingSource.Count);
+        });
     }
 }
