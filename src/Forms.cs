@@ -1,111 +1,87 @@
-using System;
-using System.Data;
-using System.Windows.Forms;
-using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Lambda.DataManager;
+namespace Hand.Fendevio.Sozok37;
 
-namespace Hand.Fendevio.Sozok37
+static class Program
 {
-    static class Program
+    [STAThread]
+    static void Main()
     {
-        [STAThread]
-        static void Main()
-        {
-            Application.EnableVisualStyles();
-            Application.Run(new FormMain());
-        }
-    }
-
-    // 補助台帳：タブごとの台帳
-    public class Table_HHZ000 : FormMDIBase
-    {
-        private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Top, Height = 24 };
-
-        public Table_HHZ000(LambdaDataManager dataManager_) : base(dataManager_, DB.補助台帳[0])
-        {
-            foreach (string table in DB.補助台帳)
-                tabControl.TabPages.Add(DB.名称[table]);
-            tabControl.SelectedIndexChanged += (s, e) => BindingSource.DataMember = DB.補助台帳[IsSelectTab];
-            Controls.Add(tabControl);
-        }
-
-        public int IsSelectTab => tabControl.SelectedIndex;
-    }
-
-    // 帳票の現在行の列の値
-    public class RowDebugForm : Form
-    {
-        private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
-        private readonly BindingSource bindingSource;
-
-        public RowDebugForm(FormMain formMain_)
-        {
-            Text = "RowDataMonitor - " + formMain_.ActiveMdiChild.Text;
-            bindingSource = ((FormMDIBase)formMain_.ActiveMdiChild).BindingSource;
-            bindingSource.CurrentItemChanged += ShowRow;
-            Controls.Add(listBox);
-            ShowRow(null, null);
-        }
-
-        private void ShowRow(object sender, EventArgs e)
-        {
-            listBox.Items.Clear();
-            if (bindingSource.Current is DataRowView row)
-                foreach (DataColumn column in row.Row.Table.Columns)
-                    listBox.Items.Add(column.ColumnName + " = " + row[column.ColumnName]);
-        }
-
-        protected override void OnFormClosed(FormClosedEventArgs e)
-        {
-            bindingSource.CurrentItemChanged -= ShowRow;
-            base.OnFormClosed(e);
-        }
-    }
-
-    // バージョン情報
-    public class FormVersionInfo : Form
-    {
-        private readonly Label label = new Label { Dock = DockStyle.Fill, Padding = new Padding(12) };
-
-        public FormVersionInfo(LambdaDataManager dataManager_)
-        {
-            Text = "バージョン情報";
-            Controls.Add(label);
-            DialogLayout.Buttons(this);
-            ClientSize = new System.Drawing.Size(400, 240);
-        }
-
-        public LicenseDataManager LicenseDataManager { get; set; }
-        public static string ProgramVersion => Version(typeof(FormMain));
-        public static string LambdaDLLVersion => Version(typeof(FormMainBase));
-        public static string PrintDLLVersion => Version(typeof(PrintSozoku));
-        public static string DenshiMasterDLLVersion => Version(typeof(DB));
-        public static string FendevioCommonDLLVersion => Version(typeof(MessageManager));
-
-        private static string Version(Type type_) => type_.Assembly.GetName().Version.ToString();
-
-        protected override void OnLoad(EventArgs e)
-        {
-            base.OnLoad(e);
-            label.Text = "相続税・贈与税申告 Sozoku37\n\nSozoku37.exe " + ProgramVersion + "\nLambda " + LambdaDLLVersion + "\nPrint " + PrintDLLVersion +
-                "\nDenshiMaster " + DenshiMasterDLLVersion + "\nFendevioCommon " + FendevioCommonDLLVersion + "\n\n使用者：" + (LicenseDataManager.UserName ?? "未登録");
-        }
+        Application.EnableVisualStyles();
+        Application.Run(new FormMain());
     }
 }
 
-namespace Hand.Fendevio.Sozok37.FormDebug
+// 補助台帳：タブごとの台帳
+public class Table_HHZ000 : FormMDIBase
 {
-    // デバッグ画面：イベントのログ
-    public class FormDebug : Form
+    private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Top, Height = 24 };
+
+    public Table_HHZ000(LambdaDataManager dataManager_) : base(dataManager_, DB.補助台帳[0])
     {
-        private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
+        foreach (string table in DB.補助台帳)
+            tabControl.TabPages.Add(DB.名称[table]);
+        tabControl.SelectedIndexChanged += (s, e) => BindingSource.DataMember = DB.補助台帳[IsSelectTab];
+        Controls.Add(tabControl);
+    }
 
-        public FormDebug()
-        {
-            Text = "デバッグ画面";
-            Controls.Add(listBox);
-        }
+    public int IsSelectTab => tabControl.SelectedIndex;
+}
 
-        public void EventLogAdd(string text_) => listBox.Items.Add(DateTime.Now.ToString("HH:mm:ss ") + text_);
+// 帳票の現在行の列の値
+public class RowDebugForm : Form
+{
+    private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
+    private readonly BindingSource bindingSource;
+
+    public RowDebugForm(FormMain formMain_)
+    {
+        Text = "RowDataMonitor - " + formMain_.ActiveMdiChild.Text;
+        bindingSource = ((FormMDIBase)formMain_.ActiveMdiChild).BindingSource;
+        bindingSource.CurrentItemChanged += ShowRow;
+        Controls.Add(listBox);
+        ShowRow(null, null);
+    }
+
+    private void ShowRow(object sender, EventArgs e)
+    {
+        listBox.Items.Clear();
+        if (bindingSource.Current is DataRowView row)
+            foreach (DataColumn column in row.Row.Table.Columns)
+                listBox.Items.Add(column.ColumnName + " = " + row[column.ColumnName]);
+    }
+
+    protected override void OnFormClosed(FormClosedEventArgs e)
+    {
+        bindingSource.CurrentItemChanged -= ShowRow;
+        base.OnFormClosed(e);
+    }
+}
+
+// バージョン情報
+public class FormVersionInfo : Form
+{
+    private readonly Label label = new Label { Dock = DockStyle.Fill, Padding = new Padding(12) };
+
+    public FormVersionInfo(LambdaDataManager dataManager_)
+    {
+        Text = "バージョン情報";
+        Controls.Add(label);
+        DialogLayout.Buttons(this);
+        ClientSize = new System.Drawing.Size(400, 240);
+    }
+
+    public LicenseDataManager LicenseDataManager { get; set; }
+    public static string ProgramVersion => Version(typeof(FormMain));
+    public static string LambdaDLLVersion => Version(typeof(FormMainBase));
+    public static string PrintDLLVersion => Version(typeof(PrintSozoku));
+    public static string DenshiMasterDLLVersion => Version(typeof(DB));
+    public static string FendevioCommonDLLVersion => Version(typeof(MessageManager));
+
+    private static string Version(Type type_) => type_.Assembly.GetName().Version.ToString();
+
+    protected override void OnLoad(EventArgs e)
+    {
+        base.OnLoad(e);
+        label.Text = "相続税・贈与税申告 Sozoku37\n\nSozoku37.exe " + ProgramVersion + "\nLambda " + LambdaDLLVersion + "\nPrint " + PrintDLLVersion +
+            "\nDenshiMaster " + DenshiMasterDLLVersion + "\nFendevioCommon " + FendevioCommonDLLVersion + "\n\n使用者：" + (LicenseDataManager.UserName ?? "未登録");
     }
 }

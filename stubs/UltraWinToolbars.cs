@@ -1,101 +1,93 @@
-// Stand-in for Infragistics UltraWinToolbars and UltraWinTabControl: a toolbars manager over a plain
-// WinForms MenuStrip and ToolStrip, with the members this program calls.
-using System;
+// Stand-in for Infragistics UltraWinToolbars: a toolbars manager over a plain WinForms MenuStrip and
+// ToolStrip, with the members this program calls.
 using System.Collections.ObjectModel;
 using System.ComponentModel;
-using System.Windows.Forms;
 
-namespace Infragistics.Win.UltraWinToolbars
+namespace Infragistics.Win.UltraWinToolbars;
+
+public class SharedProps
 {
-    public class SharedProps
-    {
-        internal ToolStripItem Item = new ToolStripMenuItem();
-        public string Caption { get { return Item.Text; } set { Item.Text = value; } }
-        public bool Enabled { get { return Item.Enabled; } set { Item.Enabled = value; } }
-    }
-
-    public class ToolBase
-    {
-        internal UltraToolbarsManager Manager;
-        public ToolBase(string key) { Key = key; }
-        public string Key { get; }
-        public SharedProps SharedProps { get; } = new SharedProps();
-        internal virtual void OnClick() { Manager.OnToolClick(this); }
-    }
-
-    public class ButtonTool : ToolBase { public ButtonTool(string key) : base(key) { } }
-
-    public class PopupMenuTool : ToolBase
-    {
-        public PopupMenuTool(string key) : base(key) { }
-        public ToolStrip DropDown { get { return ((ToolStripMenuItem)SharedProps.Item).DropDown; } }
-        internal override void OnClick() { }
-    }
-
-    public class StateButtonTool : ToolBase
-    {
-        public StateButtonTool(string key) : base(key) { }
-
-        // 値を変えると ToolClick が起きる
-        public bool Checked
-        {
-            get { return ((ToolStripMenuItem)SharedProps.Item).Checked; }
-            set { ((ToolStripMenuItem)SharedProps.Item).Checked = value; Manager.OnToolClick(this); }
-        }
-        internal override void OnClick() { Checked = !Checked; }
-    }
-
-    public class ToolClickEventArgs : EventArgs
-    {
-        public ToolClickEventArgs(ToolBase tool) { Tool = tool; }
-        public ToolBase Tool { get; }
-    }
-
-    public class BeforeToolDropdownEventArgs : ToolClickEventArgs
-    {
-        public BeforeToolDropdownEventArgs(ToolBase tool) : base(tool) { }
-    }
-
-    public class ToolsCollection : KeyedCollection<string, ToolBase>
-    {
-        protected override string GetKeyForItem(ToolBase item) { return item.Key; }
-    }
-
-    public class UltraToolbarsManager : Component
-    {
-        public readonly ToolsCollection Tools = new ToolsCollection();
-        public readonly MenuStrip Menu = new MenuStrip();
-        public readonly ToolStrip Toolbar = new ToolStrip();
-        public event EventHandler<ToolClickEventArgs> ToolClick;
-        public event EventHandler<BeforeToolDropdownEventArgs> BeforeToolDropdown;
-
-        public UltraToolbarsManager(Form form)
-        {
-            form.Controls.Add(Toolbar);
-            form.Controls.Add(Menu);
-            form.MainMenuStrip = Menu;
-        }
-
-        // place: Menu、ツールバー、メニューの DropDown、または null（配置しない）
-        public ToolBase Add(ToolBase tool, string caption, ToolStrip place)
-        {
-            if (place == Toolbar) tool.SharedProps.Item = new ToolStripButton();
-            tool.Manager = this;
-            tool.SharedProps.Item.Name = tool.Key;
-            tool.SharedProps.Caption = caption;
-            tool.SharedProps.Item.Click += (s, e) => tool.OnClick();
-            if (tool is PopupMenuTool)
-                ((ToolStripMenuItem)tool.SharedProps.Item).DropDownOpening += (s, e) => BeforeToolDropdown?.Invoke(this, new BeforeToolDropdownEventArgs(tool));
-            place?.Items.Add(tool.SharedProps.Item);
-            Tools.Add(tool);
-            return tool;
-        }
-
-        internal void OnToolClick(ToolBase tool) { ToolClick?.Invoke(this, new ToolClickEventArgs(tool)); }
-    }
+    internal ToolStripItem Item = new ToolStripMenuItem();
+    public string Caption { get => Item.Text; set => Item.Text = value; }
+    public bool Enabled { get => Item.Enabled; set => Item.Enabled = value; }
 }
 
-namespace Infragistics.Win.UltraWinTabControl
+public class ToolBase
 {
-    public class UltraTabControl : TabControl { }
+    internal UltraToolbarsManager Manager;
+    public ToolBase(string key) { Key = key; }
+    public string Key { get; }
+    public SharedProps SharedProps { get; } = new SharedProps();
+    internal virtual void OnClick() => Manager.OnToolClick(this);
+}
+
+public class ButtonTool : ToolBase { public ButtonTool(string key) : base(key) { } }
+
+public class PopupMenuTool : ToolBase
+{
+    public PopupMenuTool(string key) : base(key) { }
+    public ToolStrip DropDown => ((ToolStripMenuItem)SharedProps.Item).DropDown;
+    internal override void OnClick() { }
+}
+
+public class StateButtonTool : ToolBase
+{
+    public StateButtonTool(string key) : base(key) { }
+
+    // Setting it raises ToolClick, as a click does
+    public bool Checked
+    {
+        get => ((ToolStripMenuItem)SharedProps.Item).Checked;
+        set { ((ToolStripMenuItem)SharedProps.Item).Checked = value; base.OnClick(); }
+    }
+    internal override void OnClick() => Checked = !Checked;
+}
+
+public class ToolClickEventArgs : EventArgs
+{
+    public ToolClickEventArgs(ToolBase tool) { Tool = tool; }
+    public ToolBase Tool { get; }
+}
+
+public class BeforeToolDropdownEventArgs : ToolClickEventArgs
+{
+    public BeforeToolDropdownEventArgs(ToolBase tool) : base(tool) { }
+}
+
+public class ToolsCollection : KeyedCollection<string, ToolBase>
+{
+    protected override string GetKeyForItem(ToolBase item) => item.Key;
+}
+
+public class UltraToolbarsManager : Component
+{
+    public readonly ToolsCollection Tools = new ToolsCollection();
+    public readonly MenuStrip Menu = new MenuStrip();
+    public readonly ToolStrip Toolbar = new ToolStrip();
+    public event EventHandler<ToolClickEventArgs> ToolClick;
+    public event EventHandler<BeforeToolDropdownEventArgs> BeforeToolDropdown;
+
+    public UltraToolbarsManager(Form form)
+    {
+        form.Controls.Add(Toolbar);
+        form.Controls.Add(Menu);
+        form.MainMenuStrip = Menu;
+    }
+
+    // place: Menu, Toolbar, a PopupMenuTool's DropDown, or null (not placed)
+    public ToolBase Add(ToolBase tool, string caption, ToolStrip place)
+    {
+        if (place == Toolbar) tool.SharedProps.Item = new ToolStripButton();
+        tool.Manager = this;
+        tool.SharedProps.Item.Name = tool.Key;
+        tool.SharedProps.Caption = caption;
+        tool.SharedProps.Item.Click += (s, e) => tool.OnClick();
+        if (tool is PopupMenuTool)
+            ((ToolStripMenuItem)tool.SharedProps.Item).DropDownOpening += (s, e) => BeforeToolDropdown?.Invoke(this, new BeforeToolDropdownEventArgs(tool));
+        place?.Items.Add(tool.SharedProps.Item);
+        Tools.Add(tool);
+        return tool;
+    }
+
+    internal void OnToolClick(ToolBase tool) => ToolClick?.Invoke(this, new ToolClickEventArgs(tool));
 }

@@ -1,124 +1,112 @@
-using System;
-using System.Collections.Generic;
-using System.Data;
-using System.IO;
-using System.Linq;
 using System.Runtime.ExceptionServices;
-using System.Threading;
-using System.Windows.Forms;
-using Hand.Fendevio.DialogOptionSetting;
-using Hand.Fendevio.Lambda;
-using Hand.Fendevio.Sozok37;
-using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Sozoku37.Tests
+namespace Sozoku37.Tests;
+
+// Drives FormMain on a UI thread, clicking its tools by key; each modal dialog that opens gets the
+// next queued answer (else Cancel), and Dialogs records its title (a message: its id).
+public class Ui
 {
-    // Drives FormMain on a UI thread, clicking its tools by key; each modal dialog that opens gets the
-    // next queued answer (else Cancel), and Dialogs records its title (a message: its id).
-    public class Ui
+    public static readonly Action<Form> OK = f => f.DialogResult = DialogResult.OK, Cancel = f => f.DialogResult = DialogResult.Cancel;
+    public readonly List<string> Dialogs = new List<string>();
+    public FormMain Main;
+    private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
+    private readonly HashSet<Form> answered = new HashSet<Form>();
+    private Exception error;
+
+    public static void Run(Action<Ui> test)
     {
-        public static readonly Action<Form> OK = f => f.DialogResult = DialogResult.OK, Cancel = f => f.DialogResult = DialogResult.Cancel;
-        public readonly List<string> Dialogs = new List<string>();
-        public FormMain Main;
-        private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
-        private readonly HashSet<Form> answered = new HashSet<Form>();
-        private Exception error;
-
-        public static void Run(Action<Ui> test)
+        if (Directory.Exists(FormOptionSetting.DataFolder)) Directory.Delete(FormOptionSetting.DataFolder, true);
+        Ui ui = new Ui();
+        Thread thread = new Thread(() =>
         {
-            if (Directory.Exists(FormOptionSetting.DataFolder)) Directory.Delete(FormOptionSetting.DataFolder, true);
-            Ui ui = new Ui();
-            Thread thread = new Thread(() =>
-            {
-                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
-                timer.Tick += (s, e) => ui.Tick();
-                try { ui.Main = new FormMain(); ui.Main.Show(); test(ui); }
-                catch (Exception ex) { ui.error = ex; }
-                timer.Stop();
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
-            });
-            thread.SetApartmentState(ApartmentState.STA);
-            thread.Start();
-            thread.Join();
-            if (ui.error != null) ExceptionDispatchInfo.Capture(ui.error).Throw();
-        }
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
+            timer.Tick += (s, e) => ui.Tick();
+            try { ui.Main = new FormMain(); ui.Main.Show(); test(ui); }
+            catch (Exception ex) { ui.error = ex; }
+            timer.Stop();
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        if (ui.error != null) ExceptionDispatchInfo.Capture(ui.error).Throw();
+    }
 
-        public void Answer(params Action<Form>[] answers_) => Array.ForEach(answers_, answers.Enqueue);
+    public void Answer(params Action<Form>[] answers_) => Array.ForEach(answers_, answers.Enqueue);
 
-        private void Tick()
+    private void Tick()
+    {
+        answered.RemoveWhere(f => !f.Visible);
+        Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+        if (top == null || !answered.Add(top)) return;
+        Dialogs.Add(top.Text.Split('[').Last().TrimEnd(']'));
+        Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : Cancel;
+        top.BeginInvoke((Action)(() =>
         {
-            answered.RemoveWhere(f => !f.Visible);
-            Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
-            if (top == null || !answered.Add(top)) return;
-            Dialogs.Add(top.Text.Split('[').Last().TrimEnd(']'));
-            Action<Form> answer = answers.Count > 0 ? answers.Dequeue() : Cancel;
-            top.BeginInvoke((Action)(() =>
-            {
-                try { answer(top); }
-                catch (Exception ex) { error = error ?? ex; Cancel(top); }
-            }));
-        }
+            try { answer(top); }
+            catch (Exception ex) { error = error ?? ex; Cancel(top); }
+        }));
+    }
 
-        public void Click(string key)
-        {
-            Item(key).PerformClick();
-            Application.DoEvents();
-        }
+    public void Click(string key)
+    {
+        Item(key).PerformClick();
+        Application.DoEvents();
+    }
 
-        public ToolStripItem Item(string key) => Items(Main.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())).Single(i => i.Name == key);
+    public ToolStripItem Item(string key) => Items(Main.Controls.OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())).Single(i => i.Name == key);
 
-        private static IEnumerable<ToolStripItem> Items(IEnumerable<ToolStripItem> items) =>
-            items.SelectMany(i => new[] { i }.Concat(Items((i as ToolStripMenuItem)?.DropDownItems.Cast<ToolStripItem>() ?? new ToolStripItem[0])));
+    private static IEnumerable<ToolStripItem> Items(IEnumerable<ToolStripItem> items) =>
+        items.SelectMany(i => new[] { i }.Concat(Items((i as ToolStripMenuItem)?.DropDownItems.Cast<ToolStripItem>() ?? new ToolStripItem[0])));
 
-        public DataRowView Current => (DataRowView)((FormMDIBase)Main.ActiveMdiChild).BindingSource.Current;
+    public DataRowView Current => (DataRowView)((FormMDIBase)Main.ActiveMdiChild).BindingSource.Current;
 
-        // The open case's data, with its KIHON form active
-        public DataSet Data()
-        {
-            Click("KIHON");
-            return (DataSet)((FormMDIBase)Main.ActiveMdiChild).BindingSource.DataSource;
-        }
+    // The open case's data, with its KIHON form active
+    public DataSet Data()
+    {
+        Click("KIHON");
+        return (DataSet)((FormMDIBase)Main.ActiveMdiChild).BindingSource.DataSource;
+    }
 
-        public static void Key(Control control, Keys key)
-        {
-            Message m = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
-            control.PreProcessMessage(ref m);
-            Application.DoEvents();
-        }
+    public static void Key(Control control, Keys key)
+    {
+        Message m = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
+        control.PreProcessMessage(ref m);
+        Application.DoEvents();
+    }
 
-        public static void Press(Control form, string text) => All(form).OfType<Button>().First(b => b.Text == text).PerformClick();
+    public static void Press(Control form, string text) => All(form).OfType<Button>().First(b => b.Text == text).PerformClick();
 
-        public static T Find<T>(Control parent) => All(parent).OfType<T>().First();
+    public static T Find<T>(Control parent) => All(parent).OfType<T>().First();
 
-        private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+    private static IEnumerable<Control> All(Control parent) => parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
 
-        public static Action<Form> FileDialog(string path) => f => { All(f).OfType<ComboBox>().ElementAt(1).Text = path; All(f).OfType<Button>().ElementAt(1).PerformClick(); };
+    public static Action<Form> FileDialog(string path) => f => { All(f).OfType<ComboBox>().ElementAt(1).Text = path; All(f).OfType<Button>().ElementAt(1).PerformClick(); };
 
-        // Answers a FormSearch: selects row (or checks the rows), then OK
-        public static Action<Form> Pick(int row, params int[] check) => f =>
-        {
-            DataGridView grid = ((FormSearch)f).DataList.Grid;
-            grid.CurrentCell = grid.Rows[row].Cells[0];
-            foreach (int r in check) grid.Rows[r].Cells["選択"].Value = true;
-            OK(f);
-        };
+    // Answers a FormSearch: selects row (or checks the rows), then OK
+    public static Action<Form> Pick(int row, params int[] check) => f =>
+    {
+        DataGridView grid = ((FormSearch)f).DataList.Grid;
+        grid.CurrentCell = grid.Rows[row].Cells[0];
+        foreach (int r in check) grid.Rows[r].Cells["選択"].Value = true;
+        OK(f);
+    };
 
-        public static void SaveCase(string file, Action<DB> fill, string folder = null)
-        {
-            DB db = new DB();
-            fill(db);
-            Directory.CreateDirectory(folder = folder ?? FormOptionSetting.DataFolder);
-            db.WriteXml(Path.Combine(folder, file + ".xml"));
-        }
+    public static void SaveCase(string file, Action<DB> fill, string folder = null)
+    {
+        DB db = new DB();
+        fill(db);
+        Directory.CreateDirectory(folder = folder ?? FormOptionSetting.DataFolder);
+        db.WriteXml(Path.Combine(folder, file + ".xml"));
+    }
 
-        public static DataRow Kihon(string file, string folder = null)
-        {
-            DB db = new DB();
-            db.Clear();
-            db.ReadXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file));
-            return db.Tables["KIHON"].Rows[0];
-        }
+    public static DataRow Kihon(string file, string folder = null)
+    {
+        DB db = new DB();
+        db.Clear();
+        db.ReadXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file));
+        return db.Tables["KIHON"].Rows[0];
     }
 }

@@ -1,211 +1,185 @@
-using System;
-using System.Data;
-using System.IO;
-using System.Linq;
-using System.Windows.Forms;
 using Infragistics.Win.UltraWinToolbars;
-using Hand.Fendevio.DialogOptionSetting;
-using Hand.Fendevio.Lambda.DataManager;
 
-namespace Hand.Fendevio.Lambda
+namespace Hand.Fendevio.Lambda;
+
+// データを開いたときのバージョンアップ処理
+public enum OldTSetVersionUpType { 無し, 情報演算 }
+
+// データ一覧の列設定
+public delegate void DataListColumnSet(UserControlDataList dataList_, bool checkUse_);
+
+// メイン画面の基本クラス（MDI親）
+public class FormMainBase : Form
 {
-    // データを開いたときのバージョンアップ処理
-    public enum OldTSetVersionUpType { 無し, 情報演算 }
+    // 画面に結び付くツール（画面がないときは使えない）
+    private static readonly string[] formTools = { "最初", "前へ", "次へ", "最後", "データ一覧", "データ受入", "テキスト出力", "印刷プレビュー", "印字設定" };
 
-    // データ一覧の列設定
-    public delegate void DataListColumnSet(UserControlDataList dataList_, bool checkUse_);
+    protected LambdaDataManager _dataManager;
+    protected MessageManager messageManagerKobetu = new MessageManager("MessageKobetu.txt");
+    protected MessageManager messageManagerLambda = new MessageManager("MessageLambda.txt");
+    protected LicenseDataManager licenseDataManager = new LicenseDataManager();
+    protected UltraToolbarsManager ultraToolbarsManager1;
 
-    // メイン画面の基本クラス（MDI親）
-    public class FormMainBase : Form
+    public FormMainBase()
     {
-        // 画面に結び付くツール（画面がないときは使えない）
-        private static readonly string[] formTools = { "最初", "前へ", "次へ", "最後", "データ一覧", "データ受入", "テキスト出力", "印刷プレビュー", "印字設定" };
-
-        protected LambdaDataManager _dataManager;
-        protected MessageManager messageManagerKobetu = new MessageManager("MessageKobetu.txt");
-        protected MessageManager messageManagerLambda = new MessageManager("MessageLambda.txt");
-        protected LicenseDataManager licenseDataManager = new LicenseDataManager();
-        protected UltraToolbarsManager ultraToolbarsManager1;
-
-        public FormMainBase()
-        {
-            IsMdiContainer = true;
-            ultraToolbarsManager1 = new UltraToolbarsManager(this);
-            _dataManager = new LambdaDataManager(CreateData(), messageManagerKobetu);
-            _dataManager.ModifiedChanged += (s, e) => Text = Text.TrimEnd(' ', '*') + (_dataManager.Modified ? " *" : "");
-            MdiChildActivate += (s, e) => MenuEnableSet();
-        }
-
-        protected virtual DataSet CreateData() => new DataSet();
-
-        protected virtual bool IsTyohyo(string key_) => false;
-
-        protected virtual Form CreateTyohyo(string key_) => null;
-
-        // 共通のコマンド
-        protected void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
-        {
-            if (e.Tool.Key == "新規作成")
-            {
-                CloseMdiChildren();
-                _dataManager.New();
-            }
-            else if (e.Tool.Key == "保存")
-                _dataManager.Save();
-            else if (IsTyohyo(e.Tool.Key))
-                ShowTyohyo(e.Tool.Key);
-        }
-
-        // 帳票を開くか、開いていればアクティブにする
-        protected void ShowTyohyo(string key_)
-        {
-            Form form = MdiChildren.FirstOrDefault(f => f.Name.Split('_')[0] == key_);
-            if (form == null)
-            {
-                form = CreateTyohyo(key_);
-                form.Name = key_ + "_1";
-                form.Text = ultraToolbarsManager1.Tools[key_].SharedProps.Caption;
-                form.MdiParent = this;
-                // タブ表示中は最大化して開く
-                if (((StateButtonTool)ultraToolbarsManager1.Tools["タブ表示"]).Checked)
-                    form.WindowState = FormWindowState.Maximized;
-                form.Show();
-            }
-            form.Activate();
-        }
-
-        protected bool ultraToolbarsManager1_ToolClick_Check(string key_) => IsNeedCheckProc(ActiveMdiChild);
-
-        // 画面の入力が確定できないときは true
-        protected bool IsNeedCheckProc(Form form_)
-        {
-            if (!(form_ is FormMDIBase) || ((FormMDIBase)form_).Commit())
-                return false;
-            messageManagerLambda.MessageShow("LAMBDA001");
-            return true;
-        }
-
-        protected bool FormOpenShowProc(FormSearch form_, string title_, string helpId_, DialogPropertyEdit propEditor_)
-        {
-            if (ShowSearch(form_, title_, propEditor_) != DialogResult.OK || form_.SelectedFile == null)
-                return false;
-            CloseMdiChildren();
-            _dataManager.Open(form_.SelectedFile);
-            return true;
-        }
-
-        // チェックした案件を変換して新しい案件として保存
-        protected void FormKurikoshiShowProc(FormConvert form_, Action<DataSet> convert_, string title_, string helpId_, DialogPropertyEdit propEditor_)
-        {
-            if (ShowSearch(form_, title_, propEditor_) == DialogResult.OK)
-                foreach (string file in form_.CheckedFiles)
-                {
-                    DataSet ds = _dataManager.Load(file);
-                    convert_(ds);
-                    LambdaDataManager.Save(ds, LambdaDataManager.NewFileName(FormOptionSetting.DataFolder));
-                }
-        }
-
-        protected void FormBackUpShowProc(FormBackup form_, string title_)
-        {
-            form_.Text = title_;
-            form_.ShowDialog(this);
-        }
-
-        // 削除（チェックした案件）かステータス変更（選んだ案件）
-        protected void DeleteStatusFormShowProc(FormSearch form_, DialogPropertyEdit propEditor_)
-        {
-            if (ShowSearch(form_, form_.Text, propEditor_) != DialogResult.OK)
-                return;
-            if (!(form_ is FormDelete))
-            {
-                if (form_.SelectedFile != null)
-                    form_.EditProperty(form_.SelectedFile);
-            }
-            else if (form_.CheckedFiles.Length > 0 && messageManagerLambda.MessageShow("LAMBDA002", MessageBoxButtons.YesNo) == DialogResult.Yes)
-                foreach (string file in form_.CheckedFiles)
-                    File.Delete(file);
-        }
-
-        // チェックした案件の税理士を設定の税理士名にする
-        protected void ZeirishiIkkatuProc(FormSearch form_, DataListColumnSet columnSet_)
-        {
-            form_.CheckUse = true;
-            columnSet_(form_.DataList, true);
-            if (ShowSearch(form_, "税理士基本情報一括変更", null) == DialogResult.OK)
-                foreach (string file in form_.CheckedFiles)
-                {
-                    DataSet ds = _dataManager.Load(file);
-                    ds.Tables["KIHON"].Rows[0]["税理士"] = FormOptionSetting.ZeirishiName;
-                    LambdaDataManager.Save(ds, file);
-                }
-        }
-
-        protected void OptionFormShowProc(FormOptionSetting form_) => form_.ShowDialog(this);
-
-        private DialogResult ShowSearch(FormSearch form_, string title_, DialogPropertyEdit propEditor_)
-        {
-            form_.Text = title_;
-            form_.PropertyEdit = propEditor_;
-            form_.DataManager = _dataManager;
-            return form_.ShowDialog(this);
-        }
-
-        protected bool GetProcessSelectToolEnable(string key_, string formName_) => formName_ != null || !formTools.Contains(key_.TrimStart('T', 'M'));
-
-        protected void MenuEnableSet()
-        {
-            foreach (ToolBase tool in ultraToolbarsManager1.Tools)
-                tool.SharedProps.Enabled = GetProcessSelectToolEnable(tool.Key, ActiveMdiChild?.Name);
-        }
-
-        protected void MdiChildAfterCloseProc() => MenuEnableSet();
-
-        protected void RedrawMDIChildren()
-        {
-            foreach (FormMDIBase mdi in MdiChildren.OfType<FormMDIBase>())
-                mdi.BindingSource.ResetBindings(false);
-        }
-
-        protected void SetMenuList(string key_, string caption_) => ultraToolbarsManager1.Tools[key_].SharedProps.Caption = caption_;
-
-        private void CloseMdiChildren()
-        {
-            foreach (Form form in MdiChildren)
-                form.Close();
-        }
+        IsMdiContainer = true;
+        ultraToolbarsManager1 = new UltraToolbarsManager(this);
+        _dataManager = new LambdaDataManager(CreateData(), messageManagerKobetu);
+        _dataManager.ModifiedChanged += (s, e) => Text = Text.TrimEnd(' ', '*') + (_dataManager.Modified ? " *" : "");
+        MdiChildActivate += (s, e) => MenuEnableSet();
     }
 
-    // 帳票の画面（MDI子）：案件の表を一覧で入力する
-    public class FormMDIBase : Form
+    protected virtual DataSet CreateData() => new DataSet();
+
+    protected virtual bool IsTyohyo(string key_) => false;
+
+    protected virtual Form CreateTyohyo(string key_) => null;
+
+    // 共通のコマンド
+    protected void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
     {
-        public readonly BindingSource BindingSource = new BindingSource();
-        private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
-
-        public FormMDIBase(LambdaDataManager dataManager_, string table_)
+        if (e.Tool.Key == "新規作成")
         {
-            BindingSource.DataSource = dataManager_.T;
-            BindingSource.DataMember = table_;
-            grid.DataSource = BindingSource;
-            // 確定できない値はセルに残し、Commit が false を返す
-            grid.DataError += (s, e) => e.ThrowException = false;
-            Controls.Add(grid);
+            CloseMdiChildren();
+            _dataManager.New();
         }
+        else if (e.Tool.Key == "保存")
+            _dataManager.Save();
+        else if (IsTyohyo(e.Tool.Key))
+            ShowTyohyo(e.Tool.Key);
+    }
 
-        // 入力中の値を確定する（できないときは false）
-        public bool Commit()
+    // 帳票を開くか、開いていればアクティブにする
+    protected void ShowTyohyo(string key_)
+    {
+        Form form = MdiChildren.FirstOrDefault(f => f.Name.Split('_')[0] == key_);
+        if (form == null)
         {
-            try
-            {
-                if (!grid.EndEdit())
-                    return false;
-                BindingSource.EndEdit();
-                return true;
-            }
-            catch (Exception)
-            {
-                return false;
-            }
+            form = CreateTyohyo(key_);
+            form.Name = key_ + "_1";
+            form.Text = ultraToolbarsManager1.Tools[key_].SharedProps.Caption;
+            form.MdiParent = this;
+            // タブ表示中は最大化して開く
+            if (((StateButtonTool)ultraToolbarsManager1.Tools["タブ表示"]).Checked)
+                form.WindowState = FormWindowState.Maximized;
+            form.Show();
         }
+        form.Activate();
+    }
+
+    protected bool ultraToolbarsManager1_ToolClick_Check(string key_) => IsNeedCheckProc(ActiveMdiChild);
+
+    // 画面の入力が確定できないときは true
+    protected bool IsNeedCheckProc(Form form_)
+    {
+        if (!(form_ is FormMDIBase) || ((FormMDIBase)form_).Commit())
+            return false;
+        messageManagerLambda.MessageShow("LAMBDA001");
+        return true;
+    }
+
+    protected bool FormOpenShowProc(FormSearch form_, string title_, string helpId_, DialogPropertyEdit propEditor_)
+    {
+        if (ShowSearch(form_, title_, propEditor_) != DialogResult.OK || form_.SelectedFile == null)
+            return false;
+        CloseMdiChildren();
+        _dataManager.Open(form_.SelectedFile);
+        return true;
+    }
+
+    // チェックした案件を変換して新しい案件として保存
+    protected void FormKurikoshiShowProc(FormConvert form_, Action<DataSet> convert_, string title_, string helpId_, DialogPropertyEdit propEditor_)
+    {
+        if (ShowSearch(form_, title_, propEditor_) == DialogResult.OK)
+            foreach (string file in form_.CheckedFiles)
+                _dataManager.Edit(file, convert_, LambdaDataManager.NewFileName(FormOptionSetting.DataFolder));
+    }
+
+    protected void FormBackUpShowProc(FormBackup form_, string title_)
+    {
+        form_.Text = title_;
+        form_.ShowDialog(this);
+    }
+
+    // 削除（チェックした案件）かステータス変更（選んだ案件）
+    protected void DeleteStatusFormShowProc(FormSearch form_, DialogPropertyEdit propEditor_)
+    {
+        if (ShowSearch(form_, form_.Text, propEditor_) != DialogResult.OK)
+            return;
+        if (!(form_ is FormDelete))
+            form_.EditProperty(form_.SelectedFile);
+        else if (form_.CheckedFiles.Length > 0 && messageManagerLambda.MessageShow("LAMBDA002", MessageBoxButtons.YesNo) == DialogResult.Yes)
+            foreach (string file in form_.CheckedFiles)
+                File.Delete(file);
+    }
+
+    // チェックした案件の税理士を設定の税理士名にする
+    protected void ZeirishiIkkatuProc(FormSearch form_, DataListColumnSet columnSet_)
+    {
+        form_.CheckUse = true;
+        columnSet_(form_.DataList, true);
+        if (ShowSearch(form_, "税理士基本情報一括変更", null) == DialogResult.OK)
+            foreach (string file in form_.CheckedFiles)
+                _dataManager.Edit(file, ds => ds.Tables["KIHON"].Rows[0]["税理士"] = FormOptionSetting.ZeirishiName, file);
+    }
+
+    protected void OptionFormShowProc(FormOptionSetting form_) => form_.ShowDialog(this);
+
+    private DialogResult ShowSearch(FormSearch form_, string title_, DialogPropertyEdit propEditor_)
+    {
+        form_.Text = title_;
+        form_.PropertyEdit = propEditor_;
+        form_.DataManager = _dataManager;
+        return form_.ShowDialog(this);
+    }
+
+    protected bool GetProcessSelectToolEnable(string key_, string formName_) => formName_ != null || !formTools.Contains(key_.TrimStart('T', 'M'));
+
+    protected void MenuEnableSet()
+    {
+        foreach (ToolBase tool in ultraToolbarsManager1.Tools)
+            tool.SharedProps.Enabled = GetProcessSelectToolEnable(tool.Key, ActiveMdiChild?.Name);
+    }
+
+    protected void MdiChildAfterCloseProc() => MenuEnableSet();
+
+    protected void RedrawMDIChildren()
+    {
+        foreach (FormMDIBase mdi in MdiChildren.OfType<FormMDIBase>())
+            mdi.BindingSource.ResetBindings(false);
+    }
+
+    protected void SetMenuList(string key_, string caption_) => ultraToolbarsManager1.Tools[key_].SharedProps.Caption = caption_;
+
+    private void CloseMdiChildren()
+    {
+        foreach (Form form in MdiChildren)
+            form.Close();
+    }
+}
+
+// 帳票の画面（MDI子）：案件の表を一覧で入力する
+public class FormMDIBase : Form
+{
+    public readonly BindingSource BindingSource = new BindingSource();
+    private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
+
+    public FormMDIBase(LambdaDataManager dataManager_, string table_)
+    {
+        BindingSource.DataSource = dataManager_.T;
+        BindingSource.DataMember = table_;
+        grid.DataSource = BindingSource;
+        // 確定できない値はセルに残し、Commit が false を返す
+        grid.DataError += (s, e) => e.ThrowException = false;
+        Controls.Add(grid);
+    }
+
+    // 入力中の値を確定する（できないときは false）
+    public bool Commit()
+    {
+        if (!grid.EndEdit())
+            return false;
+        BindingSource.EndEdit();
+        return true;
     }
 }
