@@ -7,7 +7,7 @@ public class DB : DataSet
     // 補助台帳（Table_HHZ000 のタブの順）
     public static readonly string[] 補助台帳 = { "HHZ010", "HHZ012", "HHZ020", "HHZ030", "HHZ040", "HHZ050", "HHZ060", "HHZ070", "HHZ080" };
 
-    public static readonly Dictionary<string, string> 名称 = new Dictionary<string, string>
+    public static readonly Dictionary<string, string> 名称 = new()
     {
         { "KIHON", "基本情報" }, { "KZYUZO1", "贈与税" }, { "S11F21", "小規模宅地等" },
         { "HHZ010", "土地" }, { "HHZ012", "借地権" }, { "HHZ020", "家屋" }, { "HHZ030", "事業用財産" }, { "HHZ040", "有価証券" },

@@ -3,7 +3,7 @@ namespace Hand.Fendevio.InjiSetteiCtrl;
 // 印字設定：税ごとに税理士名を印字するか（案件の KIHON）
 public class DialogInjiSettei : Form
 {
-    private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Fill };
+    private readonly TabControl tabControl = new() { Dock = DockStyle.Fill };
     private readonly DataRow kihon;
 
     public DialogInjiSettei(LambdaDataManager dataManager_)

@@ -4,7 +4,7 @@ namespace Hand.Fendevio.Sozok37.FormDebug;
 // デバッグ画面：イベントのログ
 public class FormDebug : Form
 {
-    private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
+    private readonly ListBox listBox = new() { Dock = DockStyle.Fill };
 
     public FormDebug()
     {

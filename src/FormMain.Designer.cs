@@ -21,7 +21,7 @@ public partial class FormMain
     private bool isTyohyoShowing;
     private bool isItiranClick;
     private bool isDataSelecting;
-    private FormDebug.FormDebug IsFormDebug = new FormDebug.FormDebug();
+    private FormDebug.FormDebug IsFormDebug = new();
 
     public FormMain()
     {
@@ -95,7 +95,7 @@ public partial class FormMain
         else if (type_ == EditType.最後)
             bindingSource.MoveLast();
         else if (type_ == EditType.データ一覧)
-            using (FormSearch formSearch = new FormSearch { Text = "データ一覧 - " + mdi_.Text })
+            using (FormSearch formSearch = new() { Text = "データ一覧 - " + mdi_.Text })
             {
                 formSearch.DataList.SetData(((DataView)bindingSource.List).ToTable(), false);
                 if (formSearch.ShowDialog(this) == DialogResult.OK && formSearch.DataList.SelectedIndex >= 0)
@@ -108,13 +108,13 @@ public partial class FormMain
     {
         DataTable table = ((DataView)mdi_.BindingSource.List).Table;
         if (type_ == EditType.テキスト出力)
-            using (SaveFileDialog dialog = new SaveFileDialog { Filter = "テキスト|*.txt", FileName = table.TableName + ".txt" })
+            using (SaveFileDialog dialog = new() { Filter = "テキスト|*.txt", FileName = table.TableName + ".txt" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     File.WriteAllLines(dialog.FileName, new[] { string.Join("\t", table.Columns.Cast<DataColumn>()) }.Concat(table.Select().Select(r => string.Join("\t", r.ItemArray))));
             }
         else if (type_ == EditType.データ受入)
-            using (OpenFileDialog dialog = new OpenFileDialog { Filter = "テキスト|*.txt" })
+            using (OpenFileDialog dialog = new() { Filter = "テキスト|*.txt" })
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     foreach (string line in File.ReadAllLines(dialog.FileName).Skip(1))

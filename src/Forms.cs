@@ -13,7 +13,7 @@ static class Program
 // 補助台帳：タブごとの台帳
 public class Table_HHZ000 : FormMDIBase
 {
-    private readonly TabControl tabControl = new TabControl { Dock = DockStyle.Top, Height = 24 };
+    private readonly TabControl tabControl = new() { Dock = DockStyle.Top, Height = 24 };
 
     public Table_HHZ000(LambdaDataManager dataManager_) : base(dataManager_, DB.補助台帳[0])
     {
@@ -29,7 +29,7 @@ public class Table_HHZ000 : FormMDIBase
 // 帳票の現在行の列の値
 public class RowDebugForm : Form
 {
-    private readonly ListBox listBox = new ListBox { Dock = DockStyle.Fill };
+    private readonly ListBox listBox = new() { Dock = DockStyle.Fill };
     private readonly BindingSource bindingSource;
 
     public RowDebugForm(FormMain formMain_)
@@ -59,7 +59,7 @@ public class RowDebugForm : Form
 // バージョン情報
 public class FormVersionInfo : Form
 {
-    private readonly Label label = new Label { Dock = DockStyle.Fill, Padding = new Padding(12) };
+    private readonly Label label = new() { Dock = DockStyle.Fill, Padding = new Padding(12) };
 
     public FormVersionInfo(LambdaDataManager dataManager_)
     {

@@ -9,8 +9,8 @@ public class PrintPreviewDialog : Form
 
     public PrintPreviewDialog(PrintDocument document_, string id_, bool option2_, EventHandlerButtonClick option2Click_)
     {
-        PrintPreviewControl preview = new PrintPreviewControl { Dock = DockStyle.Fill, Document = document_, Zoom = 1 };
-        Button buttonPrint = new Button { Text = "印刷", AutoSize = true }, buttonOption2 = new Button { Text = "印字設定", AutoSize = true, Enabled = option2_ };
+        PrintPreviewControl preview = new() { Dock = DockStyle.Fill, Document = document_, Zoom = 1 };
+        Button buttonPrint = new() { Text = "印刷", AutoSize = true }, buttonOption2 = new Button { Text = "印字設定", AutoSize = true, Enabled = option2_ };
         buttonPrint.Click += (s, e) => document_.Print();
         // 印字設定で OK なら描き直す
         buttonOption2.Click += (s, e) =>
@@ -18,7 +18,7 @@ public class PrintPreviewDialog : Form
             if (option2Click_ != null && option2Click_(this, id_))
                 preview.InvalidatePreview();
         };
-        FlowLayoutPanel bar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 36 };
+        FlowLayoutPanel bar = new() { Dock = DockStyle.Top, Height = 36 };
         bar.Controls.AddRange(new Control[] { buttonPrint, buttonOption2 });
         Controls.Add(preview);
         Controls.Add(bar);

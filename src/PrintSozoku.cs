@@ -47,7 +47,7 @@ public class PrintSozoku
     // 帳票のプレビュー（帳票は1ページなので page_ によらない）
     public void Preview(string id_, int page_)
     {
-        using (PrintPreviewDialog dialog = new PrintPreviewDialog(new SozokuDocument(new[] { id_ }.Select(Layout)), id_, IsOption2, Option2_Click))
+        using (PrintPreviewDialog dialog = new(new SozokuDocument(new[] { id_ }.Select(Layout)), id_, IsOption2, Option2_Click))
             dialog.ShowDialog(IsFormMain);
     }
 
@@ -93,7 +93,7 @@ public class SozokuDocument : PrintDocument
     {
         base.OnPrintPage(e);
         string[] lines = Pages[page++];
-        using (Font title = new Font("IPAGothic", 16), body = new Font("IPAGothic", 10))
+        using (Font title = new("IPAGothic", 16), body = new Font("IPAGothic", 10))
         {
             e.Graphics.DrawString(lines[0], title, Brushes.Black, e.MarginBounds.Left, e.MarginBounds.Top);
             for (int i = 1; i < lines.Length; i++)

@@ -61,9 +61,9 @@ public class ToolsCollection : KeyedCollection<string, ToolBase>
 
 public class UltraToolbarsManager : Component
 {
-    public readonly ToolsCollection Tools = new ToolsCollection();
-    public readonly MenuStrip Menu = new MenuStrip();
-    public readonly ToolStrip Toolbar = new ToolStrip();
+    public readonly ToolsCollection Tools = new();
+    public readonly MenuStrip Menu = new();
+    public readonly ToolStrip Toolbar = new();
     public event EventHandler<ToolClickEventArgs> ToolClick;
     public event EventHandler<BeforeToolDropdownEventArgs> BeforeToolDropdown;
 

@@ -63,9 +63,7 @@ public class CaseTests
     [Fact]
     public void NavigationListAndF8MoveTheRowButAnUncommittableInputStopsThem() => Ui.Run(ui =>
     {
-        foreach (string name in new[] { "A", "B", "C" })
-            ui.Data().Tables["KZYUZO1"].Rows.Add(false, name, 100m);
-        ui.Click("KZYUZO");
+        ui.Gifts();
         ui.Click("T最後");
         ui.Click("M前へ");
         Assert.Equal("B", ui.Current["受贈者"]);

@@ -5,15 +5,6 @@ namespace Sozoku37.Tests;
 
 public class ToolTests
 {
-    // A new case with gift rows A, B and C, its 贈与税 form active
-    private static FormMDIBase Gifts(Ui ui)
-    {
-        foreach (string name in new[] { "A", "B", "C" })
-            ui.Data().Tables["KZYUZO1"].Rows.Add(false, name, 100m);
-        ui.Click("KZYUZO");
-        return (FormMDIBase)ui.Main.ActiveMdiChild;
-    }
-
     [Fact]
     public void VersionInfoShowsTheVersionAndNoLicenceHolder() => Ui.Run(ui =>
     {
@@ -54,7 +45,7 @@ public class ToolTests
     [Fact]
     public void RowDataMonitorFollowsTheCurrentRow() => Ui.Run(ui =>
     {
-        Gifts(ui);
+        ui.Gifts();
         ui.Click("RowDataMonitor");
         ListBox values = Ui.Find<ListBox>(Application.OpenForms.OfType<RowDebugForm>().Single());
         Assert.Contains("受贈者 = A", values.Items.Cast<string>());
@@ -65,7 +56,7 @@ public class ToolTests
     [Fact]
     public void DbDataCreateAddsRowsToTheChosenTable() => Ui.Run(ui =>
     {
-        FormMDIBase form = Gifts(ui);
+        FormMDIBase form = ui.Gifts();
         ui.Answer(f => { Ui.Find<ComboBox>(f).Text = "KZYUZO1"; Ui.Find<NumericUpDown>(f).Value = 2; Ui.OK(f); });
         ui.Click("ＤＢデータ作成");
         Assert.Equal("A B C 受贈者4 受贈者5", string.Join(" ", form.BindingSource.List.Cast<DataRowView>().Select(r => r["受贈者"])));
@@ -74,7 +65,7 @@ public class ToolTests
     [Fact]
     public void TextOutputWritesTheFormsTableAndDataImportAddsItsRows() => Ui.Run(ui =>
     {
-        FormMDIBase form = Gifts(ui);
+        FormMDIBase form = ui.Gifts();
         string file = Path.GetTempFileName() + ".txt";
         ui.Answer(Ui.FileDialog(file), Ui.FileDialog(file));
         ui.Click("Tテキスト出力");

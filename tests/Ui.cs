@@ -9,19 +9,19 @@ namespace Sozoku37.Tests;
 public class Ui
 {
     public static readonly Action<Form> OK = f => f.DialogResult = DialogResult.OK, Cancel = f => f.DialogResult = DialogResult.Cancel;
-    public readonly List<string> Dialogs = new List<string>();
+    public readonly List<string> Dialogs = new();
     public FormMain Main;
-    private readonly Queue<Action<Form>> answers = new Queue<Action<Form>>();
-    private readonly HashSet<Form> answered = new HashSet<Form>();
+    private readonly Queue<Action<Form>> answers = new();
+    private readonly HashSet<Form> answered = new();
     private Exception error;
 
     public static void Run(Action<Ui> test)
     {
         if (Directory.Exists(FormOptionSetting.DataFolder)) Directory.Delete(FormOptionSetting.DataFolder, true);
-        Ui ui = new Ui();
-        Thread thread = new Thread(() =>
+        Ui ui = new();
+        Thread thread = new(() =>
         {
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50, Enabled = true };
+            System.Windows.Forms.Timer timer = new() { Interval = 50, Enabled = true };
             timer.Tick += (s, e) => ui.Tick();
             try { ui.Main = new FormMain(); ui.Main.Show(); test(ui); }
             catch (Exception ex) { ui.error = ex; }
@@ -70,6 +70,15 @@ public class Ui
         return (DataSet)((FormMDIBase)Main.ActiveMdiChild).BindingSource.DataSource;
     }
 
+    // Gift rows A, B and C in the open case, its 贈与税 form active
+    public FormMDIBase Gifts()
+    {
+        foreach (string name in new[] { "A", "B", "C" })
+            Data().Tables["KZYUZO1"].Rows.Add(false, name, 100m);
+        Click("KZYUZO");
+        return (FormMDIBase)Main.ActiveMdiChild;
+    }
+
     public static void Key(Control control, Keys key)
     {
         Message m = Message.Create(control.Handle, 0x100, (IntPtr)key, IntPtr.Zero);
@@ -96,7 +105,7 @@ public class Ui
 
     public static void SaveCase(string file, Action<DB> fill, string folder = null)
     {
-        DB db = new DB();
+        DB db = new();
         fill(db);
         Directory.CreateDirectory(folder = folder ?? FormOptionSetting.DataFolder);
         db.WriteXml(Path.Combine(folder, file + ".xml"));
@@ -104,9 +113,8 @@ public class Ui
 
     public static DataRow Kihon(string file, string folder = null)
     {
-        DB db = new DB();
-        db.Clear();
-        db.ReadXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file));
-        return db.Tables["KIHON"].Rows[0];
+        DataSet ds = new();
+        ds.ReadXml(Path.Combine(folder ?? FormOptionSetting.DataFolder, file));
+        return ds.Tables["KIHON"].Rows[0];
     }
 }

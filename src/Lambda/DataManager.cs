@@ -4,6 +4,7 @@ namespace Hand.Fendevio.Lambda.DataManager;
 public class LambdaDataManager
 {
     private bool modified;
+    private string fileName;
 
     public LambdaDataManager(DataSet first_, MessageManager messageManKobetu_)
     {
@@ -13,7 +14,6 @@ public class LambdaDataManager
 
     public event EventHandler ModifiedChanged;
     public DataSet T { get; private set; }
-    public string FileName { get; private set; }
     public OldTSetVersionUpType OldTSetVersionUpType { get; set; }
     public MessageManager MessageManKobetu { get; }
     // 情報演算で開いたときの再計算
@@ -40,8 +40,8 @@ public class LambdaDataManager
 
     public void Save()
     {
-        FileName = FileName ?? NewFileName(FormOptionSetting.DataFolder);
-        Save(T, FileName);
+        fileName = fileName ?? NewFileName(FormOptionSetting.DataFolder);
+        Save(T, fileName);
         Modified = false;
     }
 
@@ -78,15 +78,14 @@ public class LambdaDataManager
     // フォルダの案件の一覧
     public DataTable CaseList(string folder_)
     {
-        DataTable list = new DataTable();
+        DataTable list = new();
         list.Columns.Add("ファイル");
         list.Columns.Add("氏名");
         list.Columns.Add("ステータス");
-        list.Columns.Add("更新日時", typeof(DateTime));
         foreach (string file in Directory.Exists(folder_) ? Directory.GetFiles(folder_, "*.xml").OrderBy(f => f) : Enumerable.Empty<string>())
         {
             DataRow kihon = Load(file).Tables["KIHON"].Rows[0];
-            list.Rows.Add(Path.GetFileName(file), kihon["氏名"], kihon["ステータス"], File.GetLastWriteTime(file));
+            list.Rows.Add(Path.GetFileName(file), kihon["氏名"], kihon["ステータス"]);
         }
         return list;
     }
@@ -96,7 +95,7 @@ public class LambdaDataManager
     private void SetT(DataSet t_, string file_)
     {
         T = t_;
-        FileName = file_;
+        fileName = file_;
         foreach (DataTable table in t_.Tables)
         {
             table.RowChanged += (s, e) => Modified = true;

@@ -4,8 +4,8 @@ namespace Hand.Fendevio.Lambda.Controls;
 public class DebugDataCreateForm : Form
 {
     private readonly LambdaDataManager dataManager;
-    private readonly ComboBox comboTable = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList };
-    private readonly NumericUpDown numericCount = new NumericUpDown { Minimum = 1, Maximum = 1000, Value = 10 };
+    private readonly ComboBox comboTable = new() { DropDownStyle = ComboBoxStyle.DropDownList };
+    private readonly NumericUpDown numericCount = new() { Minimum = 1, Maximum = 1000, Value = 10 };
 
     public DebugDataCreateForm(LambdaDataManager dataManager_)
     {

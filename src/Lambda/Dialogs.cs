@@ -7,10 +7,10 @@ public enum ConvertType { 変換, 修正 }
 // ダイアログの配置
 public static class DialogLayout
 {
-    // 項目名、コントロール、項目名、コントロール…
+    // 項目名、コントロール…
     public static void Rows(Form form_, params object[] items_)
     {
-        TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
+        TableLayoutPanel table = new() { Dock = DockStyle.Fill, ColumnCount = 2, Padding = new Padding(8) };
         for (int i = 0; i < items_.Length; i += 2)
         {
             table.Controls.Add(new Label { Text = (string)items_[i], AutoSize = true, Anchor = AnchorStyles.Left });
@@ -24,9 +24,9 @@ public static class DialogLayout
     // 下に OK・キャンセルと追加のボタン
     public static void Buttons(Form form_, params Control[] buttons_)
     {
-        Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, AutoSize = true };
-        Button cancel = new Button { Text = "キャンセル", DialogResult = DialogResult.Cancel, AutoSize = true };
-        FlowLayoutPanel panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+        Button ok = new() { Text = "OK", DialogResult = DialogResult.OK, AutoSize = true };
+        Button cancel = new() { Text = "キャンセル", DialogResult = DialogResult.Cancel, AutoSize = true };
+        FlowLayoutPanel panel = new() { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
         panel.Controls.AddRange(new Control[] { cancel, ok }.Concat(buttons_).ToArray());
         form_.Controls.Add(panel);
         form_.AcceptButton = ok;
@@ -39,7 +39,7 @@ public static class DialogLayout
 // データの一覧（チェックボックス付きにもなる）
 public class UserControlDataList : UserControl
 {
-    public readonly DataGridView Grid = new DataGridView { Dock = DockStyle.Fill, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
+    public readonly DataGridView Grid = new() { Dock = DockStyle.Fill, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
 
     public UserControlDataList()
     {
@@ -64,12 +64,12 @@ public class UserControlDataList : UserControl
 // 案件の検索：フォルダの案件から選ぶ
 public class FormSearch : Form
 {
-    public readonly UserControlDataList DataList = new UserControlDataList { Dock = DockStyle.Fill };
+    public readonly UserControlDataList DataList = new() { Dock = DockStyle.Fill };
     public LambdaDataManager DataManager;
     public DialogPropertyEdit PropertyEdit;
     public string Folder = FormOptionSetting.DataFolder;
     public bool CheckUse;
-    private readonly Button buttonProperty = new Button { Text = "プロパティ", AutoSize = true };
+    private readonly Button buttonProperty = new() { Text = "プロパティ", AutoSize = true };
 
     public FormSearch()
     {
@@ -121,7 +121,7 @@ public class FormStatusEdit : FormSearch
     public FormStatusEdit() { Text = "ステータス変更"; }
 }
 
-// 変換は前年度データフォルダ、修正はデータフォルダの案件から選ぶ
+// 変換は前年度の、修正は今年のデータフォルダから
 public class FormConvert : FormSearch
 {
     public FormConvert(ConvertType type_)
@@ -134,8 +134,8 @@ public class FormConvert : FormSearch
 // 案件の氏名とステータス
 public class DialogPropertyEdit : Form
 {
-    private readonly TextBox textName = new TextBox();
-    private readonly ComboBox comboStatus = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Items = { "作成中", "確定" } };
+    private readonly TextBox textName = new();
+    private readonly ComboBox comboStatus = new() { DropDownStyle = ComboBoxStyle.DropDownList, Items = { "作成中", "確定" } };
 
     public DialogPropertyEdit()
     {
@@ -156,7 +156,7 @@ public class DialogPropertyEdit : Form
     }
 }
 
-// バックアップ（データフォルダ → バックアップフォルダ）とリストア（その逆）
+// バックアップ（データ → バックアップフォルダ）とリストア
 public class FormBackup : Form
 {
     public FormSearch SearchForm;
@@ -164,7 +164,7 @@ public class FormBackup : Form
     private readonly MessageManager messageManager;
     private readonly bool isBackup;
     private readonly string from, to;
-    private readonly Label labelCount = new Label { Text = "0 件" };
+    private readonly Label labelCount = new() { Text = "0 件" };
     private string[] files = new string[0];
 
     public FormBackup(LambdaDataManager dataManager_, MessageManager messageManager_, bool isBackup_)
@@ -173,10 +173,9 @@ public class FormBackup : Form
         isBackup = isBackup_;
         from = isBackup_ ? FormOptionSetting.DataFolder : FormOptionSetting.BackupFolder;
         to = isBackup_ ? FormOptionSetting.BackupFolder : FormOptionSetting.DataFolder;
-        Button buttonSelect = new Button { Text = "選択", AutoSize = true }, buttonLog = new Button { Text = "ログ", AutoSize = true };
+        Button buttonSelect = new() { Text = "選択", AutoSize = true }, buttonLog = new Button { Text = "ログ", AutoSize = true };
         buttonSelect.Click += (s, e) =>
         {
-            SearchForm.Text = "データ選択";
             SearchForm.Folder = from;
             SearchForm.CheckUse = true;
             SearchForm.DataManager = dataManager_;
@@ -197,7 +196,6 @@ public class FormBackup : Form
         if (DialogResult != DialogResult.OK || files.Length == 0)
             return;
         Directory.CreateDirectory(to);
-        Directory.CreateDirectory(FormOptionSetting.BackupFolder);
         foreach (string file in files)
         {
             File.Copy(file, Path.Combine(to, Path.GetFileName(file)), true);
@@ -209,7 +207,7 @@ public class FormBackup : Form
 
 public class FormBackupLog : Form
 {
-    private readonly TextBox textLog = new TextBox { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both };
+    private readonly TextBox textLog = new() { Dock = DockStyle.Fill, Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both };
 
     public FormBackupLog()
     {

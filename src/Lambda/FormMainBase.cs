@@ -15,9 +15,9 @@ public class FormMainBase : Form
     private static readonly string[] formTools = { "最初", "前へ", "次へ", "最後", "データ一覧", "データ受入", "テキスト出力", "印刷プレビュー", "印字設定" };
 
     protected LambdaDataManager _dataManager;
-    protected MessageManager messageManagerKobetu = new MessageManager("MessageKobetu.txt");
-    protected MessageManager messageManagerLambda = new MessageManager("MessageLambda.txt");
-    protected LicenseDataManager licenseDataManager = new LicenseDataManager();
+    protected MessageManager messageManagerKobetu = new("MessageKobetu.txt");
+    protected MessageManager messageManagerLambda = new("MessageLambda.txt");
+    protected LicenseDataManager licenseDataManager = new();
     protected UltraToolbarsManager ultraToolbarsManager1;
 
     public FormMainBase()
@@ -161,8 +161,8 @@ public class FormMainBase : Form
 // 帳票の画面（MDI子）：案件の表を一覧で入力する
 public class FormMDIBase : Form
 {
-    public readonly BindingSource BindingSource = new BindingSource();
-    private readonly DataGridView grid = new DataGridView { Dock = DockStyle.Fill };
+    public readonly BindingSource BindingSource = new();
+    private readonly DataGridView grid = new() { Dock = DockStyle.Fill };
 
     public FormMDIBase(LambdaDataManager dataManager_, string table_)
     {
