@@ -1,7 +1,5 @@
 #!/bin/bash
-# bash run.sh test: installs what is needed (Debian packages), builds and runs the tests under Xvfb.
-# bash run.sh start: installs, builds and starts the program (under Xvfb when there is no display).
-# Both start the printer stand-in: cupsd with the cups-pdf queue PDF as the default (pages land in ~/PDF).
+# bash run.sh test | start (see README.md)
 set -e
 cd "$(dirname "$0")"
 packages="mono-devel xvfb xauth fonts-ipafont-gothic cups printer-driver-cups-pdf poppler-utils mupdf xdg-utils"

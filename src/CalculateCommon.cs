@@ -1,7 +1,6 @@
 
 namespace Hand.Fendevio.Sozok37;
 
-// 計算と入力チェック
 public static class CalculateCommon
 {
     // 課税価格の合計額（S11F30_T_1_2_1）= 補助台帳の金額の合計
@@ -32,7 +31,6 @@ public static class SozokCommonCls
     public static bool IsKakutei(LambdaDataManager dataManager_) => dataManager_.T.Tables["KIHON"].Rows[0]["ステータス"].ToString() == "確定";
 }
 
-// データ変換と修正申告データ作成
 public static class ConvertMain
 {
     public static void NewHenkan(DataSet ds_) => ds_.Tables["KIHON"].Rows[0]["ステータス"] = "作成中";

@@ -1,7 +1,6 @@
 
 namespace Hand.Fendevio.Sozok37;
 
-// 案件のデータ
 public class DB : DataSet
 {
     // 補助台帳（Table_HHZ000 のタブの順）

@@ -20,7 +20,7 @@ public class DialogInjiSettei : Form
         ClientSize = new System.Drawing.Size(360, 160);
     }
 
-    public string DefaultTab { get; set; }
+    public string DefaultTab;
 
     protected override void OnLoad(EventArgs e)
     {

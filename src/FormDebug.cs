@@ -1,7 +1,7 @@
 
 namespace Hand.Fendevio.Sozok37.FormDebug;
 
-// デバッグ画面：イベントのログ
+// イベントのログ
 public class FormDebug : Form
 {
     private readonly ListBox listBox = new() { Dock = DockStyle.Fill };

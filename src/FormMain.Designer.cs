@@ -17,10 +17,7 @@ public partial class FormMain
         new[] { "ヘルプ", "目次", "バージョン情報" },
     };
 
-    private bool throughToolClick;
-    private bool isTyohyoShowing;
-    private bool isItiranClick;
-    private bool isDataSelecting;
+    private bool throughToolClick, isTyohyoShowing, isItiranClick, isDataSelecting;
     private FormDebug.FormDebug IsFormDebug = new();
 
     public FormMain()
@@ -82,7 +79,6 @@ public partial class FormMain
         RedrawMDIChildren();
     }
 
-    // 現在行の移動とデータ一覧からの選択
     private void SozokDataListEdit(FormMDIBase mdi_, EditType type_)
     {
         BindingSource bindingSource = mdi_.BindingSource;

@@ -56,7 +56,6 @@ public class RowDebugForm : Form
     }
 }
 
-// バージョン情報
 public class FormVersionInfo : Form
 {
     private readonly Label label = new() { Dock = DockStyle.Fill, Padding = new Padding(12) };
@@ -69,7 +68,7 @@ public class FormVersionInfo : Form
         ClientSize = new System.Drawing.Size(400, 240);
     }
 
-    public LicenseDataManager LicenseDataManager { get; set; }
+    public LicenseDataManager LicenseDataManager;
     public static string ProgramVersion => Version(typeof(FormMain));
     public static string LambdaDLLVersion => Version(typeof(FormMainBase));
     public static string PrintDLLVersion => Version(typeof(PrintSozoku));

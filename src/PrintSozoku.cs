@@ -16,8 +16,8 @@ public class PrintSozoku
     }
 
     public event PrintPreviewDialog.EventHandlerButtonClick Option2_Click;
-    public Form IsFormMain { get; set; }
-    public bool IsOption2 { get; set; }
+    public Form IsFormMain;
+    public bool IsOption2;
     private DataRow Kihon => dataManager.T.Tables["KIHON"].Rows[0];
 
     // 白紙印刷：すべての帳票を項目名だけで
@@ -36,15 +36,14 @@ public class PrintSozoku
             new SozokuDocument(new[] { "S050F1", "S11F21", "S11F10", "S11F20", "S11F30" }.Select(Layout)).Print();
     }
 
-    // 遺産分割協議書
     public void Isanbu()
     {
-        new SozokuDocument(new[] { new[] { "遺産分割協議書", "被相続人 " + Kihon["氏名"] + " の遺産について、相続人全員で協議した結果、", "次のとおり分割することに合意した。", "" }
+        new SozokuDocument(new[] { new[] { "遺産分割協議書", "被相続人 " + Kihon["氏名"] + " の遺産を、相続人全員の協議により次のとおり分割する。", "" }
             .Concat(DB.補助台帳.SelectMany(t => dataManager.T.Tables[t].Select().Select(r => DB.名称[t] + "　" + r["名称"] + "　" + r["金額"] + " 円")))
             .Concat(new[] { "", "令和　　年　　月　　日", "", "相続人　住所", "相続人　氏名　　　　　　　　　　　　　印" }).ToArray() }).Print();
     }
 
-    // 帳票のプレビュー（帳票は1ページなので page_ によらない）
+    // 帳票は1ページなので page_ によらない
     public void Preview(string id_, int page_)
     {
         using (PrintPreviewDialog dialog = new(new SozokuDocument(new[] { id_ }.Select(Layout)), id_, IsOption2, Option2_Click))
@@ -69,7 +68,7 @@ public class PrintSozoku
     }
 }
 
-// ページを描く（ページは印刷のたびに作り直す）
+// ページは印刷のたびに作り直す
 public class SozokuDocument : PrintDocument
 {
     private readonly IEnumerable<string[]> layout;

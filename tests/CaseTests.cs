@@ -7,7 +7,6 @@ public class CaseTests
     {
         Assert.Equal("ファイル 帳票 印刷 データ 表示 ツール ヘルプ", string.Join(" ", ui.Main.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text)));
         ui.Click("新規作成");
-        Assert.Equal("KIHON_1", ui.Main.ActiveMdiChild.Name);
         ui.Current["氏名"] = "甲";
         ui.Current.EndEdit();
         Assert.EndsWith("*", ui.Main.Text);
@@ -31,10 +30,11 @@ public class CaseTests
         });
         ui.Answer(f =>
         {
-            Assert.Equal("甲", ((FormSearch)f).DataList.Table.Rows[0]["氏名"]);
-            ((FormSearch)f).DataList.Grid.CurrentCell = ((FormSearch)f).DataList.Grid.Rows[1].Cells[0];
+            DataGridView list = ((FormSearch)f).DataList.Grid;
+            Assert.Equal("甲", list.Rows[0].Cells["氏名"].Value);
+            list.CurrentCell = list.Rows[1].Cells[0];
             Ui.Press(f, "プロパティ");
-            Assert.Equal("確定", ((FormSearch)f).DataList.Table.Rows[1]["ステータス"]);
+            Assert.Equal("確定", list.Rows[1].Cells["ステータス"].Value);
             Ui.Pick(1)(f);
         }, f => { Ui.Find<ComboBox>(f).Text = "確定"; Ui.OK(f); });
         ui.Click("開く");

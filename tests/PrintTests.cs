@@ -4,7 +4,7 @@ namespace Sozoku37.Tests;
 
 public class PrintTests
 {
-    // Runs a print command and returns the text of the PDF that the printer stand-in writes to ~/PDF
+    // The text of the PDF that a print command makes in ~/PDF
     private static string Printed(Ui ui, string key)
     {
         string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");

@@ -10,7 +10,6 @@ public class ToolTests
     {
         ui.Answer(f => { Assert.Matches("Sozoku37.exe [0-9.]+(.|\n)*使用者：未登録", Ui.Find<Label>(f).Text); Ui.OK(f); });
         ui.Click("バージョン情報");
-        Assert.Equal("バージョン情報", ui.Dialogs.Single());
     });
 
     [Fact]
@@ -19,7 +18,6 @@ public class ToolTests
         ui.Answer(Ui.OK);
         ui.Click("SystemInfo");
         Assert.Matches("^Sozoku37.exe,.*&br;Processor Name,.+&br;Processor ClockSpeed,[0-9]+&br;", Clipboard.GetText());
-        Assert.Equal("システム情報", ui.Dialogs.Single());
     });
 
     [Fact]

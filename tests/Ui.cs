@@ -4,8 +4,8 @@ using System.Runtime.ExceptionServices;
 
 namespace Sozoku37.Tests;
 
-// Drives FormMain on a UI thread, clicking its tools by key; each modal dialog that opens gets the
-// next queued answer (else Cancel), and Dialogs records its title (a message: its id).
+// Drives FormMain on a UI thread, clicking tools by key; each modal dialog gets the next queued
+// answer (else Cancel, and all must be used); Dialogs records its title (a message: its id).
 public class Ui
 {
     public static readonly Action<Form> OK = f => f.DialogResult = DialogResult.OK, Cancel = f => f.DialogResult = DialogResult.Cancel;
@@ -23,7 +23,7 @@ public class Ui
         {
             System.Windows.Forms.Timer timer = new() { Interval = 50, Enabled = true };
             timer.Tick += (s, e) => ui.Tick();
-            try { ui.Main = new FormMain(); ui.Main.Show(); test(ui); }
+            try { ui.Main = new FormMain(); ui.Main.Show(); test(ui); Assert.Empty(ui.answers); }
             catch (Exception ex) { ui.error = ex; }
             timer.Stop();
             foreach (Form f in Application.OpenForms.Cast<Form>().ToList()) f.Dispose();

@@ -14,10 +14,10 @@ public class LambdaDataManager
 
     public event EventHandler ModifiedChanged;
     public DataSet T { get; private set; }
-    public OldTSetVersionUpType OldTSetVersionUpType { get; set; }
+    public OldTSetVersionUpType OldTSetVersionUpType;
     public MessageManager MessageManKobetu { get; }
     // 情報演算で開いたときの再計算
-    public Action Recalculation { get; set; }
+    public Action Recalculation;
 
     public bool Modified
     {
@@ -54,7 +54,6 @@ public class LambdaDataManager
         return ds;
     }
 
-    // 案件を読み、変えて保存する
     public void Edit(string file_, Action<DataSet> edit_, string saveAs_)
     {
         DataSet ds = Load(file_);
@@ -75,7 +74,6 @@ public class LambdaDataManager
         return file;
     }
 
-    // フォルダの案件の一覧
     public DataTable CaseList(string folder_)
     {
         DataTable list = new();

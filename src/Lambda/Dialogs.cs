@@ -4,7 +4,6 @@ namespace Hand.Fendevio.Lambda;
 
 public enum ConvertType { 変換, 修正 }
 
-// ダイアログの配置
 public static class DialogLayout
 {
     // 項目名、コントロール…
@@ -32,7 +31,6 @@ public static class DialogLayout
         form_.AcceptButton = ok;
         form_.CancelButton = cancel;
         form_.StartPosition = FormStartPosition.CenterParent;
-        form_.MinimizeBox = form_.MaximizeBox = form_.ShowInTaskbar = false;
     }
 }
 
@@ -61,7 +59,7 @@ public class UserControlDataList : UserControl
     }
 }
 
-// 案件の検索：フォルダの案件から選ぶ
+// フォルダの案件から選ぶ
 public class FormSearch : Form
 {
     public readonly UserControlDataList DataList = new() { Dock = DockStyle.Fill };
@@ -94,7 +92,6 @@ public class FormSearch : Form
             LoadList();
     }
 
-    // 選んだ案件の氏名・ステータスを編集して保存
     public bool EditProperty(string file_)
     {
         DataSet ds = file_ == null ? null : DataManager.Load(file_);
@@ -131,7 +128,6 @@ public class FormConvert : FormSearch
     }
 }
 
-// 案件の氏名とステータス
 public class DialogPropertyEdit : Form
 {
     private readonly TextBox textName = new();

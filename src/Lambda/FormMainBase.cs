@@ -5,10 +5,9 @@ namespace Hand.Fendevio.Lambda;
 // データを開いたときのバージョンアップ処理
 public enum OldTSetVersionUpType { 無し, 情報演算 }
 
-// データ一覧の列設定
 public delegate void DataListColumnSet(UserControlDataList dataList_, bool checkUse_);
 
-// メイン画面の基本クラス（MDI親）
+// メイン画面（MDI親）の基本クラス
 public class FormMainBase : Form
 {
     // 画面に結び付くツール（画面がないときは使えない）
@@ -35,7 +34,6 @@ public class FormMainBase : Form
 
     protected virtual Form CreateTyohyo(string key_) => null;
 
-    // 共通のコマンド
     protected void ultraToolbarsManager1_ToolClick(object sender, ToolClickEventArgs e)
     {
         if (e.Tool.Key == "新規作成")
@@ -49,7 +47,7 @@ public class FormMainBase : Form
             ShowTyohyo(e.Tool.Key);
     }
 
-    // 帳票を開くか、開いていればアクティブにする
+    // 帳票を開く（開いていればアクティブに）
     protected void ShowTyohyo(string key_)
     {
         Form form = MdiChildren.FirstOrDefault(f => f.Name.Split('_')[0] == key_);
@@ -87,7 +85,6 @@ public class FormMainBase : Form
         return true;
     }
 
-    // チェックした案件を変換して新しい案件として保存
     protected void FormKurikoshiShowProc(FormConvert form_, Action<DataSet> convert_, string title_, string helpId_, DialogPropertyEdit propEditor_)
     {
         if (ShowSearch(form_, title_, propEditor_) == DialogResult.OK)
@@ -101,7 +98,7 @@ public class FormMainBase : Form
         form_.ShowDialog(this);
     }
 
-    // 削除（チェックした案件）かステータス変更（選んだ案件）
+    // 削除かステータス変更
     protected void DeleteStatusFormShowProc(FormSearch form_, DialogPropertyEdit propEditor_)
     {
         if (ShowSearch(form_, form_.Text, propEditor_) != DialogResult.OK)
@@ -113,7 +110,6 @@ public class FormMainBase : Form
                 File.Delete(file);
     }
 
-    // チェックした案件の税理士を設定の税理士名にする
     protected void ZeirishiIkkatuProc(FormSearch form_, DataListColumnSet columnSet_)
     {
         form_.CheckUse = true;
@@ -169,7 +165,6 @@ public class FormMDIBase : Form
         BindingSource.DataSource = dataManager_.T;
         BindingSource.DataMember = table_;
         grid.DataSource = BindingSource;
-        // 確定できない値はセルに残し、Commit が false を返す
         grid.DataError += (s, e) => e.ThrowException = false;
         Controls.Add(grid);
     }

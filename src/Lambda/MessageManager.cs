@@ -2,7 +2,7 @@ using System.Diagnostics;
 
 namespace Hand.Fendevio.Lambda;
 
-// メッセージ（プログラムと同じフォルダのファイル：ID TAB 文言）
+// メッセージ（ファイル：ID TAB 文言）
 public class MessageManager
 {
     private readonly System.Collections.Generic.Dictionary<string, string> messages;
@@ -31,7 +31,7 @@ public static class ShowHelp
     }
 }
 
-// ライセンス（プログラムと同じフォルダの License.dat の使用者）
+// ライセンス（License.dat の使用者）
 public class LicenseDataManager
 {
     private static readonly string file = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "License.dat");
