@@ -17,7 +17,6 @@ public class DialogInjiSettei : Form
         }
         Controls.Add(tabControl);
         DialogLayout.Buttons(this);
-        ClientSize = new System.Drawing.Size(360, 160);
     }
 
     public string DefaultTab;

@@ -65,7 +65,6 @@ public class FormVersionInfo : Form
         Text = "バージョン情報";
         Controls.Add(label);
         DialogLayout.Buttons(this);
-        ClientSize = new System.Drawing.Size(400, 240);
     }
 
     public LicenseDataManager LicenseDataManager;

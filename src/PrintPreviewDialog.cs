@@ -23,6 +23,6 @@ public class PrintPreviewDialog : Form
         Controls.Add(preview);
         Controls.Add(bar);
         Text = "印刷プレビュー - " + id_;
-        WindowState = FormWindowState.Maximized;
+        Size = new System.Drawing.Size(800, 700);
     }
 }

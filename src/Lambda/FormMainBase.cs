@@ -169,12 +169,14 @@ public class FormMDIBase : Form
         Controls.Add(grid);
     }
 
-    // 入力中の値を確定する（できないときは false）
+    // 入力中の値を確定する（できないときは false）。Mono の DataGridView が作る空の行は除く
     public bool Commit()
     {
         if (!grid.EndEdit())
             return false;
         BindingSource.EndEdit();
+        foreach (DataRowView row in BindingSource.List.Cast<DataRowView>().Where(r => r.Row.ItemArray.All(v => v is DBNull || false.Equals(v))).ToList())
+            row.Delete();
         return true;
     }
 }
