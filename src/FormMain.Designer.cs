@@ -40,7 +40,6 @@ public partial class FormMain
             AddTool("T" + tool.Substring(1), ultraToolbarsManager1.Toolbar);
         AddTool("MYNUM:マイナンバー", null);
         ultraToolbarsManager1.ToolClick += ultraToolbarsManager1_ToolClick;
-        ultraToolbarsManager1.BeforeToolDropdown += ultraToolbarsManager1_BeforeToolDropdown;
         _dataManager.Recalculation = RecalculationProc;
         MenuEnableSet();
     }

@@ -49,10 +49,7 @@ public class ToolClickEventArgs : EventArgs
     public ToolBase Tool { get; }
 }
 
-public class BeforeToolDropdownEventArgs : ToolClickEventArgs
-{
-    public BeforeToolDropdownEventArgs(ToolBase tool) : base(tool) { }
-}
+public class BeforeToolDropdownEventArgs : EventArgs { }
 
 public class ToolsCollection : KeyedCollection<string, ToolBase>
 {
@@ -65,7 +62,6 @@ public class UltraToolbarsManager : Component
     public readonly MenuStrip Menu = new();
     public readonly ToolStrip Toolbar = new();
     public event EventHandler<ToolClickEventArgs> ToolClick;
-    public event EventHandler<BeforeToolDropdownEventArgs> BeforeToolDropdown;
 
     public UltraToolbarsManager(Form form)
     {
@@ -82,8 +78,6 @@ public class UltraToolbarsManager : Component
         tool.SharedProps.Item.Name = tool.Key;
         tool.SharedProps.Caption = caption;
         tool.SharedProps.Item.Click += (s, e) => tool.OnClick();
-        if (tool is PopupMenuTool)
-            ((ToolStripMenuItem)tool.SharedProps.Item).DropDownOpening += (s, e) => BeforeToolDropdown?.Invoke(this, new BeforeToolDropdownEventArgs(tool));
         place?.Items.Add(tool.SharedProps.Item);
         Tools.Add(tool);
         return tool;
