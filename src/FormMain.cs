@@ -94,10 +94,8 @@ namespace Hand.Fendevio.Sozok37
                             if (base.FormOpenShowProc(formOpen, "データを開く", "02", propEditor))
                             {
                                 this.ShowKihonJohoTable();
+                                this.Before_Open();
                             }
-                            // The data-check warnings run whether or not a case was actually
-                            // opened in the dialog.
-                            this.Before_Open();
                         }
                         break;
 
@@ -497,7 +495,8 @@ namespace Hand.Fendevio.Sozok37
                         systemInfo += Environment.NewLine;
                         systemInfo += "Resolution" + "," + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width.ToString() + "×" + System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height.ToString() + Environment.NewLine;
                         // This is the horizontal DPI of this window's device context.
-                        systemInfo += "DPI" + "," + System.Drawing.Graphics.FromHwnd(this.Handle).DpiX.ToString();
+                        using (System.Drawing.Graphics graphics = System.Drawing.Graphics.FromHwnd(this.Handle))
+                            systemInfo += "DPI" + "," + graphics.DpiX.ToString();
                         // Line breaks become "&br;" in the clipboard copy, giving a single line.
                         // The dialog still shows the multi-line text.
                         Clipboard.SetText(systemInfo.Replace(Environment.NewLine, "&br;"));
@@ -519,7 +518,7 @@ namespace Hand.Fendevio.Sozok37
                 // ones that broke out early.
                 base.MdiChildAfterCloseProc();
             }
-            catch { }
+            catch (Exception ex) { MessageManager.SimpleMessageShow("エラー", e.Tool.Key, ex.Message); }
             finally
             {
 
@@ -558,7 +557,7 @@ namespace Hand.Fendevio.Sozok37
                     }
                 }
             }
-            catch { }
+            catch (Exception ex) { MessageManager.SimpleMessageShow("エラー", "データ一覧", ex.Message); }
         }
 
         private void ultraToolbarsManager1_BeforeToolDropdown(object sender, Infragistics.Win.UltraWinToolbars.BeforeToolDropdownEventArgs e)
@@ -686,7 +685,7 @@ namespace Hand.Fendevio.Sozok37
                 }
 
             }
-            catch { }
+            catch (Exception ex) { MessageManager.SimpleMessageShow("エラー", e.Tool.Key, ex.Message); }
         }
 
         //-----------------------------------------------------------------------------------------

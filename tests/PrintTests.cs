@@ -8,7 +8,8 @@ public class PrintTests
     private static string Printed(Ui ui, string key)
     {
         string folder = Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF");
-        string[] before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
+        Directory.CreateDirectory(folder);
+        string[] before = Directory.GetFiles(folder);
         ui.Click(key);
         for (int i = 0; i < 100 && !Directory.GetFiles(folder).Except(before).Any(); i++) Thread.Sleep(200);
         Thread.Sleep(500);
@@ -80,5 +81,8 @@ public class PrintTests
         }, f => { Ui.Find<CheckBox>(f).Checked = true; Ui.OK(f); });
         Ui.Key(ui.Main.ActiveMdiChild, Keys.F9);
         Assert.Equal("印刷プレビュー - HHZ020 印刷プレビュー - S050F1 印字設定", string.Join(" ", ui.Dialogs));
+        foreach (Form f in ui.Main.MdiChildren) f.Close();
+        ui.Click("印刷プレビュー");
+        Assert.Equal("エラー", ui.Dialogs.Last());
     });
 }
