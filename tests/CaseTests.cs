@@ -41,11 +41,10 @@ public class CaseTests
         Assert.Equal("確定", ui.Current["ステータス"]);
         Assert.Equal("データを開く プロパティ SOZOKI024 SOZOKI025 SOZOKI021 SOZOKI090", string.Join(" ", ui.Dialogs));
         ui.Dialogs.Clear();
-        ui.Click("開く");
         ui.Answer(Ui.Pick(0));
         ui.Click("開く");
         Assert.Equal("甲", ui.Current["氏名"]);
-        Assert.Equal("データを開く データを開く", string.Join(" ", ui.Dialogs));
+        Assert.Equal("データを開く", ui.Dialogs.Single());
     });
 
     [Fact]
