@@ -192,8 +192,6 @@ namespace Hand.Fendevio.Sozok37
                         PrintSozoku.IsActived = true;
                         try
                         {
-                            bool bModifyed = _dataManager.Modified;
-                            _dataManager.Modified = bModifyed;
                             PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
                             printSozoku.IsFormMain = this;
 
@@ -225,8 +223,6 @@ namespace Hand.Fendevio.Sozok37
                         PrintSozoku.IsActived = true;
                         try
                         {
-                            bool bModifyed = _dataManager.Modified;
-                            _dataManager.Modified = bModifyed;
                             PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
                             printSozoku.IsFormMain = this;
 
@@ -703,9 +699,6 @@ namespace Hand.Fendevio.Sozok37
             PrintSozoku.IsActived = true;
             try
             {
-                bool bModifyed = _dataManager.Modified;
-                // The Modified state is read and written back around creating the printer object.
-                _dataManager.Modified = bModifyed;
                 PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
                 printSozoku.IsFormMain = this;
 
