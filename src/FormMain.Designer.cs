@@ -18,7 +18,7 @@ public partial class FormMain
     };
 
     private bool throughToolClick, isTyohyoShowing, isItiranClick, isDataSelecting;
-    private FormDebug.FormDebug IsFormDebug = new();
+    private FormDebug.FormDebug formDebug = new();
 
     public FormMain()
     {

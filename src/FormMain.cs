@@ -32,7 +32,7 @@ namespace Hand.Fendevio.Sozok37
             this.Cursor = Cursors.WaitCursor;
             try
             {
-                this.IsFormDebug.EventLogAdd("ultraToolbarsManager1_ToolClick  -  " + e.Tool.Key);
+                this.formDebug.EventLogAdd("ultraToolbarsManager1_ToolClick  -  " + e.Tool.Key);
 
                 // Tally tools bypass the pre-click check below, so they always reach the base
                 // handler and the switch.
@@ -193,7 +193,7 @@ namespace Hand.Fendevio.Sozok37
                         try
                         {
                             PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
-                            printSozoku.IsFormMain = this;
+                            printSozoku.MainForm = this;
 
                             if (e.Tool.Key == "白紙印刷")
                             {
@@ -224,7 +224,7 @@ namespace Hand.Fendevio.Sozok37
                         try
                         {
                             PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
-                            printSozoku.IsFormMain = this;
+                            printSozoku.MainForm = this;
 
                             // The print settings button in the preview follows the same enable
                             // rule as the toolbar tool for the active form.
@@ -293,7 +293,7 @@ namespace Hand.Fendevio.Sozok37
                                 case "HHZ000": //補助台帳
                                     // Tab indexes 0 to 8 map to ledger ids. Index 1 maps to
                                     // HHZ012, not HHZ011. Any other index keeps "HHZ000".
-                                    switch ((base.ActiveMdiChild as Table_HHZ000).IsSelectTab)
+                                    switch ((base.ActiveMdiChild as Table_HHZ000).SelectedTabIndex)
                                     {
                                         case 0:
                                             tmpKey[0] = "HHZ010";
@@ -465,9 +465,9 @@ namespace Hand.Fendevio.Sozok37
                     case "デバッグ画面":
                         // A closed debug window is disposed and cannot be shown again, so a fresh
                         // one is created.
-                        if (this.IsFormDebug.IsDisposed == true)
-                            this.IsFormDebug = new FormDebug.FormDebug();
-                        this.IsFormDebug.Show();
+                        if (this.formDebug.IsDisposed == true)
+                            this.formDebug = new FormDebug.FormDebug();
+                        this.formDebug.Show();
                         break;
 
                     case "SystemInfo":
@@ -700,7 +700,7 @@ namespace Hand.Fendevio.Sozok37
             try
             {
                 PrintSozoku printSozoku = new PrintSozoku(this._dataManager);
-                printSozoku.IsFormMain = this;
+                printSozoku.MainForm = this;
 
                 //ここからオプション設定
                 printSozoku.IsOption2 = GetProcessSelectToolEnable("印字設定", base.ActiveMdiChild.Name);

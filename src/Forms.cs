@@ -19,11 +19,11 @@ public class Table_HHZ000 : FormMDIBase
     {
         foreach (string table in DB.補助台帳)
             tabControl.TabPages.Add(DB.名称[table]);
-        tabControl.SelectedIndexChanged += (s, e) => BindingSource.DataMember = DB.補助台帳[IsSelectTab];
+        tabControl.SelectedIndexChanged += (s, e) => BindingSource.DataMember = DB.補助台帳[SelectedTabIndex];
         Controls.Add(tabControl);
     }
 
-    public int IsSelectTab => tabControl.SelectedIndex;
+    public int SelectedTabIndex => tabControl.SelectedIndex;
 }
 
 // 帳票の現在行の列の値

@@ -16,7 +16,7 @@ public class PrintSozoku
     }
 
     public event PrintPreviewDialog.EventHandlerButtonClick Option2_Click;
-    public Form IsFormMain;
+    public Form MainForm;
     public bool IsOption2;
     private DataRow Kihon => dataManager.T.Tables["KIHON"].Rows[0];
 
@@ -47,7 +47,7 @@ public class PrintSozoku
     public void Preview(string id_, int page_)
     {
         using (PrintPreviewDialog dialog = new(new SozokuDocument(new[] { id_ }.Select(Layout)), id_, IsOption2, Option2_Click))
-            dialog.ShowDialog(IsFormMain);
+            dialog.ShowDialog(MainForm);
     }
 
     // 税理士名（その税の印字設定があるとき）
