@@ -5,7 +5,7 @@ namespace Hand.Fendevio.Lambda;
 // メッセージ（ファイル：ID TAB 文言）
 public class MessageManager
 {
-    private readonly System.Collections.Generic.Dictionary<string, string> messages;
+    private readonly Dictionary<string, string> messages;
 
     public MessageManager(string file_)
     {
