@@ -113,7 +113,7 @@ public partial class FormMain
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                     foreach (string line in File.ReadAllLines(dialog.FileName).Skip(1))
-                        table.Rows.Add(line.Split('\t').Select(v => v == "" ? (object)System.DBNull.Value : v).ToArray());
+                        table.Rows.Add(line.Split('\t').Select(v => v == "" ? (object)DBNull.Value : v).ToArray());
             }
     }
 }
