@@ -30,6 +30,9 @@ public class DB : DataSet
 
     public DataTable KZYUZO1 => Tables["KZYUZO1"];
 
+    // 帳票 id の表（贈与税の帳票は KZYUZO1）
+    public static string TableOf(string id_) => id_ == "KZYUZO" ? "KZYUZO1" : id_;
+
     // 帳票の見出し：id と名称
     public static string Caption(string table_) => 名称.TryGetValue(table_, out string name) ? table_ + " " + name : table_;
 

@@ -54,7 +54,7 @@ public partial class FormMain
 
     protected override bool IsTyohyo(string key_) => menuList[1].Any(t => t.Split(':')[0] == key_);
 
-    protected override Form CreateTyohyo(string key_) => key_ == "HHZ000" ? new Table_HHZ000(_dataManager) : new FormMDIBase(_dataManager, key_ == "KZYUZO" ? "KZYUZO1" : key_);
+    protected override Form CreateTyohyo(string key_) => key_ == "HHZ000" ? new Table_HHZ000(_dataManager) : new FormMDIBase(_dataManager, DB.TableOf(key_));
 
     // F8：データ一覧、F9：プレビュー
     protected override bool ProcessCmdKey(ref Message msg, Keys keyData)

@@ -63,7 +63,7 @@ public class PrintSozoku
     {
         if (id_ == "S050F1")
             return new[] { "S050F1 相続税の申告書", Item("被相続人", Kihon["氏名"]) }.Concat(Zeirishi("相続税")).Concat(new[] { Item("課税価格の合計額", dataManager["S11F30_T_1_2_1"].C) }).ToArray();
-        DataTable table = dataManager.T.Tables[id_ == "KZYUZO" ? "KZYUZO1" : id_];
+        DataTable table = dataManager.T.Tables[DB.TableOf(id_)];
         return Page(DB.Caption(table.TableName), hakushi ? new[] { table.NewRow() } : table.Select());
     }
 }
