@@ -30,8 +30,9 @@ public class DialogInjiSettei : Form
     protected override void OnFormClosed(FormClosedEventArgs e)
     {
         base.OnFormClosed(e);
+        if (DialogResult != DialogResult.OK)
+            return;
         foreach (TabPage page in tabControl.TabPages)
-            if (DialogResult == DialogResult.OK)
-                kihon["印字" + page.Name] = ((CheckBox)page.Controls[0]).Checked;
+            kihon["印字" + page.Name] = ((CheckBox)page.Controls[0]).Checked;
     }
 }

@@ -21,8 +21,10 @@ public class DebugDataCreateForm : Form
     protected override void OnFormClosed(FormClosedEventArgs e)
     {
         base.OnFormClosed(e);
+        if (DialogResult != DialogResult.OK)
+            return;
         DataTable table = dataManager.T.Tables[comboTable.Text];
-        for (int i = 0; DialogResult == DialogResult.OK && i < numericCount.Value; i++)
+        for (int i = 0; i < numericCount.Value; i++)
         {
             int n = table.Rows.Count + 1;
             table.Rows.Add(table.Columns.Cast<DataColumn>().Select(c => c.DataType == typeof(string) ? c.ColumnName + n : c.DataType == typeof(bool) ? (object)false : n).ToArray());
