@@ -73,8 +73,9 @@ public class Ui
     // Gift rows A, B and C in the open case, its 贈与税 form active
     public FormMDIBase Gifts()
     {
+        DataTable gifts = Data().Tables["KZYUZO1"];
         foreach (string name in new[] { "A", "B", "C" })
-            Data().Tables["KZYUZO1"].Rows.Add(false, name, 100m);
+            gifts.Rows.Add(false, name, 100m);
         Click("KZYUZO");
         return (FormMDIBase)Main.ActiveMdiChild;
     }
